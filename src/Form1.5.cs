@@ -1,0 +1,81 @@
+using System;
+using System.Windows.Forms;
+
+namespace ZalleDor
+{
+    public partial class Form1 : Form
+    {
+        private const int WM_NCLBUTTONDBLCLK = 0xA3;  //double click on the title bar
+
+        private string[] LookupSectionAbbreviation = new string[69];
+        private string[] LookupSectionName = new string[69];
+        private RigInterface RFI = new RigInterface();
+        private NetworkBandAndChat NBaC = new NetworkBandAndChat();
+        private frmNetworkDisplay formNetworkDisplay = new frmNetworkDisplay();
+
+        private bool LoadingForm1 = true;
+        private bool NeedToSaveColumnOrder = false;
+        private bool NeedToSaveColumnWidth = false;
+        private bool Listview1RightClickDetect = false;
+        private bool PostContestMode = false;
+        private bool RookieStatus = false;
+        private int RookieYearQualified = 0;
+        private int SoftwareRegisterIterationCounter = 0;
+        private bool TCPEntryVerified = true;
+        private int TCPSecondsElapsedForVerification = 0;
+        private bool TrackOperatingTime = false;
+        private bool accessingDatabase = false;
+        private string LastEnteredCall = "";
+
+        public Form1()
+        {
+            InitializeComponent();
+        }
+
+        private void tmrOnStartAfterLoad_Tick(object sender, EventArgs e)
+        {
+            tmrOnStartAfterLoad.Enabled = false;
+            UpdateTitleBar();
+            txtEntryCall.Focus();
+        }
+
+        private void endToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        private void UpdateCustomizedColorsAndFonts()
+        {
+            this.Font = Variables.FormFont;
+            listView1.Font = Variables.MainListFont;
+            lvDXSpot.Font = Variables.DXListFont;
+            txtEntryCall.Font = Variables.TextBoxFont;
+        }
+
+        //Log a contact
+        private int DupeCheckForm1TabFromCall() { return 0; }
+        private void allowDuplicatesToolStripMenuItem_Click(object sender, EventArgs e) { }
+
+        //Entry fields
+        private void txtEntryCall_TextChanged(object sender, EventArgs e) { }
+        private void EscReset() { }
+        private void mnuBandCheckOnStartup() { }
+        private void mnuModeCheckOnStartup() { }
+        private void mnuBand_Click(object sender, EventArgs e) { }
+        private void mnuMode_Click(object sender, EventArgs e) { }
+
+        //DX spotting
+        private void DisplaySpotOnMouseHover(string section) { }
+        private void TuneToLastSpotAfterLblSectionClick(string section) { }
+        private void CompletedBandMapClicking() { }
+        private void ShowSeparateDXForm() { }
+
+        //Rig and keyer
+        private void SubscribeRigInterface(RigInterface rfi) { }
+        private void SubscribeCWSendingComplete() { }
+
+        //Networking
+        private void SubscribeNetworkBandAndChat(NetworkBandAndChat nbac) { }
+        private void fileTimer_Tick(object sender, EventArgs e) { }
+    }
+}

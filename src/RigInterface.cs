@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace ZalleDor
+{
+    public class RigInterface
+    {
+        public static string RigName = "None";
+        public static bool PollingRig = false;
+        public static string strFrequency = "";
+
+        public bool OpenPort() { return false; }
+        public void ClosePort() { }
+        public static void ChangeFrequency(double frequency, bool a, bool b) { }
+        public static string DetermineMode(double frequency, string mode, bool a) { return mode; }
+        public static string PH_CWorDig(string mode) { return "PH"; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace ZalleDor
+{
+    public static class Winkey
+    {
+        public static bool WinkeyOpen = false;
+        public static int WKStatus = 0;
+
+        public static void CloseWinkey() { }
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ZalleDor.Tests
+{
+    /// <summary>
+    /// Starts the main window as Program does, on a fresh settings folder, and reaches its parts by name.
+    /// </summary>
+    public static class TestApp
+    {
+        public static string NewSettingsFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ZalleDorTest-" + Guid.NewGuid().ToString("N"));
+            MainWorker.userPathSettings = folder;
+            MainWorker.userPathShared = Path.Combine(folder, "Shared");
+            MainWorker.userPathFile = Path.Combine(MainWorker.userPathShared, "RookieRoundup.db");
+            QSOList.QSOlist.Clear();
+            return folder;
+        }
+
+        /// <summary>
+        /// Loads the settings of the current folder and shows a new main window.
+        /// </summary>
+        public static Form1 Start()
+        {
+            MainWorker.LoadSettings();
+            Form1 f = new Form1();
+            f.Show();
+            Pump(800);
+            return f;
+        }
+
+        public static void Close(Form1 f)
+        {
+            f.Close();
+            Pump(100);
+        }
+
+        public static void Pump(int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            do
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            } while (DateTime.Now < end);
+        }
+
+        public static T Get<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        public static object Call(object owner, string name, params object[] args)
+        {
+            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+        }
+
+        public static ToolStripMenuItem MenuItem(Form1 f, string name)
+        {
+            return FindItem(Get<MenuStrip>(f, "menuStrip1").Items, name);
+        }
+
+        private static ToolStripMenuItem FindItem(ToolStripItemCollection items, string name)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                ToolStripMenuItem menuItem = item as ToolStripMenuItem;
+                ToolStripMenuItem found = menuItem == null ? null : menuItem.Name == name ? menuItem : FindItem(menuItem.DropDownItems, name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Answers the next message boxes (or other modal dialogs) that open, in turn, with the given results.
+        /// </summary>
+        public static void AnswerDialogs(params DialogResult[] answers)
+        {
+            System.Collections.Generic.Queue<DialogResult> queue = new System.Collections.Generic.Queue<DialogResult>(answers);
+            Form answered = null;
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open.Modal && open != answered && open.Visible)
+                    {
+                        answered = open;
+                        open.DialogResult = queue.Dequeue();
+                        if (queue.Count == 0)
+                        {
+                            t.Stop();
+                        }
+                        return;
+                    }
+                }
+            };
+            t.Start();
+        }
+    }
+}
