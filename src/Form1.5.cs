@@ -53,8 +53,32 @@ namespace ZalleDor
         }
 
         //Log a contact
-        private int DupeCheckForm1TabFromCall() { return 0; }
-        private void allowDuplicatesToolStripMenuItem_Click(object sender, EventArgs e) { }
+        /// <summary>
+        /// How many times the call is already logged on the current band, said in lblPossibleDuplicates (and lblDialogue when a dupe is refused).
+        /// </summary>
+        private int DupeCheckForm1TabFromCall()
+        {
+            int count = 0;
+            foreach (VariablesQSORecord qso in QSOList.QSOlist)
+            {
+                if (qso.fldCall == txtEntryCall.Text.ToUpper() && qso.fldBand == Variables.currentBand)
+                {
+                    count++;
+                }
+            }
+            lblPossibleDuplicates.Text = count > 0 ? txtEntryCall.Text + " already worked " + count + " time(s) on " + Variables.currentBand + " meters." : "";
+            if (count > 0 && !MainWorker.AllowDuplicates)
+            {
+                lblDialogue.Text = txtEntryCall.Text + " is a dupe: already worked on " + Variables.currentBand + " meters.  To log it anyway, check Settings > Allow Duplicates.";
+            }
+            return count;
+        }
+
+        private void allowDuplicatesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            MainWorker.AllowDuplicates = !MainWorker.AllowDuplicates;
+            allowDuplicatesToolStripMenuItem.Checked = MainWorker.AllowDuplicates;
+        }
 
         //Entry fields
         private void txtEntryCall_TextChanged(object sender, EventArgs e) { }

@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace ZalleDor
@@ -47,6 +51,7 @@ namespace ZalleDor
             "Variables.MultiplierColorWorked", "Variables.MultiplierColorNeededSpot", "Variables.MainListFont", "Variables.DXListFont",
             "Variables.FormFont", "Variables.LabelFont", "Variables.TextBoxFont",
             "MainWorker.userPathFile", "MainWorker.AllowDuplicates", "MainWorker.ContestSecondsElapsed", "MainWorker.RefreshRate",
+            "frmSplash.RegistrationServer",
         };
 
         private static FieldInfo SettingField(string name)
@@ -101,21 +106,193 @@ namespace ZalleDor
         }
 
         //Log file, score and list
-        public static void OpenLogFile(string path) { }
-        public static void AddRecord(VariablesQSORecord qso, int mode) { }
-        public static void CreateNewAccessDatabase(string path) { }
-        public static void RetrieveTempRecordsQuery(string path, string query) { }
-        public static int DetermineLastIndexNumberEntered(string path, string call, string date, string time) { return 0; }
-        public static void UpdateLogFile(string path) { }
-        public static void WriteEditDeleteFile(string path, bool deleted) { }
-        public static void ListCallsInMainList(Form1 f, ListView lv, int count = -1) { }
-        public static void InsertCallInMainList(Form1 f, ListView lv, int position, VariablesQSORecord qso) { }
-        public static void UpdateScoreTotals(VariablesQSORecord qso) { }
-        public static string DetermineSerialNumberSent(bool next) { return ""; }
-        public static bool PreLogCheck(TextBox txtCall, Label lblDialogue, Label lblPossibleDuplicates) { return true; }
-        public static bool CheckCorrectModeSingleModeContest(TextBox txtMode) { return true; }
-        public static void OverrideMode(TextBox txtMode) { }
-        public static void CheckStatusOfSavingThread(BackgroundWorker worker, Label lblDialogue) { }
+        public static void OpenLogFile(string path)
+        {
+            List<VariablesQSORecord> qsos = AccessDatabaseManager.Query(path, "select * from tblContacts order by fldPrimaryKey");
+            lock (QSOList.QSOlist)
+            {
+                QSOList.QSOlist.Clear();
+                QSOList.QSOlist.AddRange(qsos);
+            }
+            LastLoadedPrimaryKeyNumberIncrement = qsos.Count > 0 ? qsos[qsos.Count - 1].fldPrimaryKey : 0;
+            CCounter = qsos.Count;
+            TotalContactPoints = qsos.Sum(q => q.fldPoints);
+        }
+
+        public static void AddRecord(VariablesQSORecord qso, int mode)
+        {
+            AccessDatabaseManager.Insert(userPathFile, qso);
+        }
+
+        /// <summary>
+        /// An empty log file in place of the one at path (it is created with its table when next opened).
+        /// </summary>
+        public static void CreateNewAccessDatabase(string path)
+        {
+            AccessDatabaseManager.CloseMDBConnection();
+            File.Delete(ApplicationPath.ToLocalPath(path));
+        }
+
+        public static void RetrieveTempRecordsQuery(string path, string query)
+        {
+            QSOListTemp.QSOlistTemp = AccessDatabaseManager.Query(path, query);
+        }
+
+        /// <summary>
+        /// The key the log file gave the contact with this call, date and time.
+        /// </summary>
+        public static int DetermineLastIndexNumberEntered(string path, string call, string date, string time)
+        {
+            VariablesQSORecord qso = new VariablesQSORecord { fldCall = call, fldDateStr = date, fldTimeOnStr = time };
+            object key = AccessDatabaseManager.Execute(path, "select max(fldPrimaryKey) from tblContacts where fldCall = @fldCall and fldDateStr = @fldDateStr and fldTimeOnStr = @fldTimeOnStr", qso);
+            return key is DBNull ? 0 : Convert.ToInt32(key);
+        }
+
+        public static void UpdateLogFile(string path)
+        {
+            OpenLogFile(path);
+        }
+
+        /// <summary>
+        /// Rewrites the marker beside the log file that tells other stations sharing it that it was edited.
+        /// </summary>
+        public static void WriteEditDeleteFile(string path, bool deleted)
+        {
+            File.WriteAllText(ApplicationPath.ToLocalPath(path) + ".edit", DateTime.UtcNow.ToString("o") + (deleted ? " deleted" : " edited"));
+        }
+
+        //The main list's columns as Form1_Load names them: Rec, then the fields in alphabetical order, the date with the time
+        private static readonly FieldInfo[] MainListColumns = typeof(VariablesQSORecord).GetFields()
+            .Where(f => f.Name != "fldPrimaryKey" && f.Name != "fldTimeOnStr").OrderBy(f => f.Name, StringComparer.OrdinalIgnoreCase).ToArray();
+
+        private static ListViewItem MainListItem(VariablesQSORecord qso)
+        {
+            ListViewItem item = new ListViewItem(qso.fldPrimaryKey.ToString());
+            foreach (FieldInfo field in MainListColumns)
+            {
+                item.SubItems.Add(Convert.ToString(field.GetValue(qso), CultureInfo.InvariantCulture) + (field.Name == "fldDateStr" ? " " + qso.fldTimeOnStr : ""));
+            }
+            return item;
+        }
+
+        private static bool ListsQSO(VariablesQSORecord qso)
+        {
+            return !ListCurrentBandOnly || qso.fldBand == Variables.currentBand;
+        }
+
+        /// <summary>
+        /// Lists the newest contacts first: count of them, or with -1 all (the newest 20 while Last 20 is checked).
+        /// </summary>
+        public static void ListCallsInMainList(Form1 f, ListView lv, int count = -1)
+        {
+            if (f.InvokeRequired)
+            {
+                f.Invoke(new Action(() => ListCallsInMainList(f, lv, count)));
+                return;
+            }
+            ListingNow = true;
+            if (count < 0 && ((RadioButton)f.Controls["radioButtonLast20"]).Checked)
+            {
+                count = 20;
+            }
+            lv.BeginUpdate();
+            lv.Items.Clear();
+            for (int i = QSOList.QSOlist.Count - 1; i >= 0 && (count < 0 || lv.Items.Count < count); i--)
+            {
+                if (ListsQSO(QSOList.QSOlist[i]))
+                {
+                    lv.Items.Add(MainListItem(QSOList.QSOlist[i]));
+                }
+            }
+            lv.EndUpdate();
+            NeedToList = false;
+            ListingNow = false;
+        }
+
+        /// <summary>
+        /// Puts a contact in the main list at position (-1: on top, as the newest).
+        /// </summary>
+        public static void InsertCallInMainList(Form1 f, ListView lv, int position, VariablesQSORecord qso)
+        {
+            if (f.InvokeRequired)
+            {
+                f.Invoke(new Action(() => InsertCallInMainList(f, lv, position, qso)));
+                return;
+            }
+            if (ListsQSO(qso))
+            {
+                lv.Items.Insert(Math.Max(position, 0), MainListItem(qso));
+                if (lv.Items.Count > 20 && ((RadioButton)f.Controls["radioButtonLast20"]).Checked)
+                {
+                    lv.Items.RemoveAt(20);
+                }
+            }
+        }
+
+        public static void UpdateScoreTotals(VariablesQSORecord qso)
+        {
+            TotalContactPoints += qso.fldPoints;
+        }
+
+        public static string DetermineSerialNumberSent(bool next)
+        {
+            return (QSOList.QSOlist.Count + (next ? 1 : 0)).ToString();
+        }
+
+        /// <summary>
+        /// Refuses a call that is not a call sign (letters and at least one digit); an empty one is Form1's to refuse.
+        /// </summary>
+        public static bool PreLogCheck(TextBox txtCall, Label lblDialogue, Label lblPossibleDuplicates)
+        {
+            if (txtCall.TextLength == 0 || Regex.IsMatch(txtCall.Text, "^(?=.*[0-9])(?=.*[A-Z])[A-Z0-9/]{3,}$"))
+            {
+                return true;
+            }
+            System.Media.SystemSounds.Beep.Play();
+            lblDialogue.Text = txtCall.Text + " is not a call sign.  A call sign has letters and at least one digit, such as K1ABC.";
+            txtCall.Focus();
+            return false;
+        }
+
+        /// <summary>
+        /// The contact's mode (typed, or else the current one) must belong to the contest's mode.
+        /// </summary>
+        public static bool CheckCorrectModeSingleModeContest(TextBox txtMode)
+        {
+            string mode = txtMode.TextLength > 0 ? txtMode.Text : Variables.currentMode;
+            if (RigInterface.PH_CWorDig(mode) == RigInterface.PH_CWorDig(Variables.ModeForThisContest))
+            {
+                return true;
+            }
+            System.Media.SystemSounds.Beep.Play();
+            txtMode.FindForm().Controls["lblDialogue"].Text = mode + " contacts don't count in this " + Variables.ModeForThisContest + " contest.  Please change the mode.";
+            return false;
+        }
+
+        /// <summary>
+        /// A mode typed for this contact overrides the current mode: in the log's form.
+        /// </summary>
+        public static void OverrideMode(TextBox txtMode)
+        {
+            txtMode.Text = txtMode.Text.Trim().ToUpper();
+        }
+
+        /// <summary>
+        /// Waits a few seconds for the previous contact's save to end, so that this one's can start.
+        /// </summary>
+        public static void CheckStatusOfSavingThread(BackgroundWorker worker, Label lblDialogue)
+        {
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (worker.IsBusy && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            if (worker.IsBusy)
+            {
+                lblDialogue.Text = "The previous contact is still being saved, so this one is listed but not saved in the log file.  Please check your network connection.";
+            }
+        }
 
         //Entry fields
         public static void CallTab(TextBox txtCall, Label lblDialogue, Label lblPossibleDuplicates, Label lblSmallDialogue) { }
