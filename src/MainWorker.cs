@@ -119,6 +119,9 @@ namespace ZalleDor
             TotalContactPoints = qsos.Sum(q => q.fldPoints);
         }
 
+        /// <summary>
+        /// Adds a contact to the log file, which gives it the next key (mode 0: a new contact; 1: rewriting the sorted log).
+        /// </summary>
         public static void AddRecord(VariablesQSORecord qso, int mode)
         {
             AccessDatabaseManager.Insert(userPathFile, qso);
