@@ -47,6 +47,7 @@ namespace ZalleDor
             "Variables.MultiplierColorWorked", "Variables.MultiplierColorNeededSpot", "Variables.MainListFont", "Variables.DXListFont",
             "Variables.FormFont", "Variables.LabelFont", "Variables.TextBoxFont",
             "MainWorker.userPathFile", "MainWorker.AllowDuplicates", "MainWorker.ContestSecondsElapsed", "MainWorker.RefreshRate",
+            "HistoryFile.UseHistoryFile", "HistoryFile.HistoryFileName", "SuperCheckPartial.SCPEnabled", "SuperCheckPartial.showResultsOnSeperateForm",
         };
 
         private static FieldInfo SettingField(string name)
