@@ -52,6 +52,7 @@ namespace ZalleDor
             "Variables.FormFont", "Variables.LabelFont", "Variables.TextBoxFont",
             "MainWorker.userPathFile", "MainWorker.AllowDuplicates", "MainWorker.ContestSecondsElapsed", "MainWorker.RefreshRate",
             "frmSplash.RegistrationServer",
+            "HistoryFile.UseHistoryFile", "HistoryFile.HistoryFileName", "SuperCheckPartial.SCPEnabled", "SuperCheckPartial.showResultsOnSeperateForm",
         };
 
         private static FieldInfo SettingField(string name)
