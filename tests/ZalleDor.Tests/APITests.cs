@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ZalleDor.Tests
+{
+    public class APITests
+    {
+        [Fact]
+        public void EnabledApiLetsAClientSetSeeChangesAndLog()
+        {
+            TestApp.NewSettingsFolder();
+            Form1 f = TestApp.Start();
+            Variables.N3FJPTCPEnabled = true;
+            N3FJPTCP.TCPPort = 7810;
+            TestApp.AnswerDialogs(DialogResult.OK);
+            TestApp.MenuItem(f, "applicationProgramInterfaceAPIToolStripMenuItem").PerformClick();
+            TcpClient client = new TcpClient("127.0.0.1", 7810) { ReceiveTimeout = 3000 };
+            StreamReader reader = new StreamReader(client.GetStream());
+            StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true };
+            writer.WriteLine("SET txtEntryCall W1AW");
+            TestApp.Pump(300);
+            TestApp.Get<TextBox>(f, "txtEntryNameR").Text = "Pat";
+            TestApp.Get<TextBox>(f, "txtEntryCheck").Text = (DateTime.UtcNow.Year % 100).ToString("00");
+            TestApp.Get<TextBox>(f, "txtEntrySpcNum").Text = "CT";
+            while (Assert.IsType<string>(reader.ReadLine()) != "CHANGE txtEntryNameR Pat")
+            {
+            }
+            writer.WriteLine("ENTER");
+            TestApp.Pump(500);
+            Assert.Equal("W1AW", QSOList.QSOlist[0].fldCall);
+            Variables.N3FJPTCPEnabled = false;
+            TestApp.Close(f);
+        }
+
+        [Fact]
+        public void TransferSendsTheLogAndAnUnseenCountryIsNew()
+        {
+            N3FJPAPIClient.Port = 7811;
+            TestApp.NewSettingsFolder();
+            Form1 f = TestApp.Start();
+            Assert.Equal("The general log (AC Log) is not there at localhost:7811.", LeaveCall(f, "Canada"));
+            new System.Threading.Thread(() => StandIns.GeneralLog.Run(new[] { "7811" })) { IsBackground = true }.Start();
+            TestApp.Pump(300);
+            QSOList.QSOlist.Add(new VariablesQSORecord { fldCall = "W1AW", fldCountryWorked = "United States" });
+            TestApp.MenuItem(f, "transferViaAPIToolStripMenuItem").PerformClick();
+            Assert.Equal("Contacts sent to the general log via API: 1", TestApp.Get<Label>(f, "lblDialogue").Text);
+            Assert.Equal("New country: Canada", LeaveCall(f, "Canada"));
+            Assert.Equal("", LeaveCall(f, "United States"));
+            TestApp.Close(f);
+        }
+
+        [Theory]
+        [InlineData("GET lblDialogue", "VALUE lblDialogue two  lines", "W1AW")]
+        [InlineData("SET txtEntryCall K1 ABC ", "OK", "K1 ABC ")]
+        [InlineData("SET txtEntryCall", "OK", "")]
+        [InlineData("GET lblBand", "ERROR GET lblBand", "W1AW")]
+        [InlineData("ENTER now", "ERROR ENTER now", "W1AW")]
+        public void CommandLinesAreParsed(string line, string answer, string call)
+        {
+            TextBox txtCall = new TextBox { Name = "txtEntryCall", Text = "W1AW" };
+            Label dialogue = new Label { Name = "lblDialogue", Text = "two\r\n\r\nlines" };
+            N3FJPTCP.Initialize(null, new List<Control> { txtCall, dialogue }, dialogue, null);
+            Assert.Equal(answer, typeof(N3FJPTCP).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { line }));
+            Assert.Equal(call, txtCall.Text);
+        }
+
+        private static string LeaveCall(Form1 f, string country)
+        {
+            TestApp.Get<TextBox>(f, "txtEntryCall").Text = "VE3XYZ";
+            TestApp.Get<TextBox>(f, "txtEntryCountryWorked").Text = country;
+            TestApp.Get<Label>(f, "lblDialogue").Text = "";
+            f.txtEntryCall_Leave(null, EventArgs.Empty);
+            return TestApp.Get<Label>(f, "lblDialogue").Text;
+        }
+    }
+}
