@@ -53,6 +53,7 @@ namespace ZalleDor
             "MainWorker.userPathFile", "MainWorker.AllowDuplicates", "MainWorker.ContestSecondsElapsed", "MainWorker.RefreshRate",
             "frmSplash.RegistrationServer",
             "HistoryFile.UseHistoryFile", "HistoryFile.HistoryFileName", "SuperCheckPartial.SCPEnabled", "SuperCheckPartial.showResultsOnSeperateForm",
+            "N3FJPTCP.TCPPort", "N3FJPAPIClient.Address", "N3FJPAPIClient.Port",
         };
 
         private static FieldInfo SettingField(string name)
