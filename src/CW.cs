@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
 
 namespace ZalleDor
 {
@@ -12,6 +10,13 @@ namespace ZalleDor
         public static bool keyboardSending = false;
         public static bool processingCWBuffer = false;
 
-        public static void StopSendingNow() { }
+        public static event Action SendingComplete;
+
+        public static void StopSendingNow()
+        {
+            processingCWBuffer = false;
+            keyboardSending = false;
+            SendingComplete?.Invoke();
+        }
     }
 }

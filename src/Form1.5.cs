@@ -71,8 +71,22 @@ namespace ZalleDor
         private void ShowSeparateDXForm() { }
 
         //Rig and keyer
-        private void SubscribeRigInterface(RigInterface rfi) { }
-        private void SubscribeCWSendingComplete() { }
+        private void SubscribeRigInterface(RigInterface rfi)
+        {
+            rfi.RigPolled += (mhz, mode) => BeginInvoke(new Action(() =>
+            {
+                Variables.currentBand = BandSectionStateLookup.BandFromFrequency(mhz.ToString());
+                Variables.currentMode = mode;
+                txtEntryFrequency.Text = RigInterface.strFrequency;
+                lblBand.Text = Variables.currentBand;
+                lblMode.Text = mode;
+            }));
+        }
+
+        private void SubscribeCWSendingComplete()
+        {
+            CW.SendingComplete += () => FormFunctions.SetControlVisibility(this, lblSmallDialogue, false);
+        }
 
         //Networking
         private void SubscribeNetworkBandAndChat(NetworkBandAndChat nbac) { }

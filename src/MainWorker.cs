@@ -47,6 +47,7 @@ namespace ZalleDor
             "Variables.MultiplierColorWorked", "Variables.MultiplierColorNeededSpot", "Variables.MainListFont", "Variables.DXListFont",
             "Variables.FormFont", "Variables.LabelFont", "Variables.TextBoxFont",
             "MainWorker.userPathFile", "MainWorker.AllowDuplicates", "MainWorker.ContestSecondsElapsed", "MainWorker.RefreshRate",
+            "RigInterface.RigName", "RigInterface.PortName", "RigInterface.PortSpeed",
         };
 
         private static FieldInfo SettingField(string name)

@@ -1,6 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
+using System.IO.Ports;
 
 namespace ZalleDor
 {
@@ -8,7 +6,15 @@ namespace ZalleDor
     {
         public static bool WinkeyOpen = false;
         public static int WKStatus = 0;
+        private static SerialPort port;
 
-        public static void CloseWinkey() { }
+        public static void CloseWinkey()
+        {
+            if (port != null && port.IsOpen)
+            {
+                port.Close();
+            }
+            WinkeyOpen = false;
+        }
     }
 }

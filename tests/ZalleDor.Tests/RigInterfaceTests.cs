@@ -1,0 +1,75 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ZalleDor.Tests
+{
+    public class RigInterfaceTests
+    {
+        [Fact]
+        public void WindowFollowsTheRigASpotMovesItCloseClosesThePort()
+        {
+            TestApp.NewSettingsFolder();
+            string a = Path.GetTempFileName(), b = a + "b";
+            Process socat = Process.Start("socat", "pty,raw,echo=0,link=" + a + " pty,raw,echo=0,link=" + b);
+            SpinWait.SpinUntil(() => File.Exists(b), 5000);
+            new Thread(() => { try { StandIns.Rig.Run(new[] { b, "14.2" }); } catch { } }) { IsBackground = true }.Start();
+            RigInterface.RigName = "Kenwood";
+            RigInterface.PortName = a;
+            Form1 f = TestApp.Start();
+            TestApp.Pump(1200);
+            Assert.Equal(14.2.ToString("N5"), TestApp.Get<Label>(f, "lblUserFrequency").Text);
+            Assert.Equal("20", TestApp.Get<Label>(f, "lblBand").Text);
+            Assert.Equal("CW", Variables.currentMode);
+
+            ListView spots = TestApp.Get<ListView>(f, "lvDXSpot");
+            spots.Items.Add(new ListViewItem(new[] { "", "K1ABC", 7.2.ToString(), "" })).Selected = true;
+            TestApp.Call(f, "lvDXSpot_Click", spots, EventArgs.Empty);
+            TestApp.Pump(600);
+            Assert.Equal("40", TestApp.Get<Label>(f, "lblBand").Text);
+
+            TestApp.Close(f);
+            RigInterface.RigName = "None";
+            socat.Kill();
+            Assert.False(RigInterface.PollingRig || TestApp.Get<Stream>(TestApp.Get<RigInterface>(f, "RFI"), "reader").CanRead);
+        }
+
+        [Theory]
+        [InlineData(7.124, "CW")]
+        [InlineData(7.125, "SSB")]
+        [InlineData(5.0, "SSB")]
+        public void DetermineModeIsCWInACWSegment(double mhz, string expected)
+        {
+            Assert.Equal(expected, RigInterface.DetermineMode(mhz, "SSB", false));
+        }
+
+        [Theory]
+        [InlineData("FA00014025000", 14.025, "")]
+        [InlineData("FA+0001402500", 1, "")]
+        [InlineData("MD7", 1, "CW")]
+        [InlineData("MD6", 1, "RTTY")]
+        [InlineData("MD0", 1, "")]
+        public void ParseAnswerTakesOnlyWellFormedAnswers(string answer, double mhz, string mode)
+        {
+            double newMhz = 1;
+            string newMode = "";
+            RigInterface.ParseAnswer(answer, ref newMhz, ref newMode);
+            Assert.Equal(mhz + mode, newMhz + newMode);
+        }
+
+        [Fact]
+        public void StopSendingNowClearsTheBufferAndHidesTheKeyerLine()
+        {
+            TestApp.NewSettingsFolder();
+            Form1 f = TestApp.Start();
+            Label line = TestApp.Get<Label>(f, "lblSmallDialogue");
+            line.Visible = CW.processingCWBuffer = true;
+            CW.StopSendingNow();
+            Assert.False(CW.processingCWBuffer || line.Visible);
+            TestApp.Close(f);
+        }
+    }
+}
