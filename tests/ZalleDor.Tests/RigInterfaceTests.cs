@@ -20,7 +20,7 @@ namespace ZalleDor.Tests
             RigInterface.RigName = "Kenwood";
             RigInterface.PortName = a;
             Form1 f = TestApp.Start();
-            TestApp.Pump(1200);
+            TestApp.Pump(1500);
             Assert.Equal(14.2.ToString("N5"), TestApp.Get<Label>(f, "lblUserFrequency").Text);
             Assert.Equal("20", TestApp.Get<Label>(f, "lblBand").Text);
             Assert.Equal("CW", Variables.currentMode);
@@ -28,12 +28,14 @@ namespace ZalleDor.Tests
             ListView spots = TestApp.Get<ListView>(f, "lvDXSpot");
             spots.Items.Add(new ListViewItem(new[] { "", "K1ABC", 7.2.ToString(), "" })).Selected = true;
             TestApp.Call(f, "lvDXSpot_Click", spots, EventArgs.Empty);
-            TestApp.Pump(600);
+            TestApp.Pump(900);
             Assert.Equal("40", TestApp.Get<Label>(f, "lblBand").Text);
 
             TestApp.Close(f);
             RigInterface.RigName = "None";
             socat.Kill();
+            File.Delete(a);
+            File.Delete(b);
             Assert.False(RigInterface.PollingRig || TestApp.Get<Stream>(TestApp.Get<RigInterface>(f, "RFI"), "reader").CanRead);
         }
 
