@@ -54,6 +54,7 @@ namespace ZalleDor
             "frmSplash.RegistrationServer",
             "HistoryFile.UseHistoryFile", "HistoryFile.HistoryFileName", "SuperCheckPartial.SCPEnabled", "SuperCheckPartial.showResultsOnSeperateForm",
             "N3FJPTCP.TCPPort", "N3FJPAPIClient.Address", "N3FJPAPIClient.Port",
+            "RigInterface.RigName", "RigInterface.PortName", "RigInterface.PortSpeed",
         };
 
         private static FieldInfo SettingField(string name)
