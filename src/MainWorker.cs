@@ -47,6 +47,7 @@ namespace ZalleDor
             "Variables.MultiplierColorWorked", "Variables.MultiplierColorNeededSpot", "Variables.MainListFont", "Variables.DXListFont",
             "Variables.FormFont", "Variables.LabelFont", "Variables.TextBoxFont",
             "MainWorker.userPathFile", "MainWorker.AllowDuplicates", "MainWorker.ContestSecondsElapsed", "MainWorker.RefreshRate",
+            "WebContestStatusUploader.Enabled", "WebContestStatusUploader.Address", "WebContestStatusUploader.Call", "WebContestStatusUploader.Password", "WebContestStatusUploader.Minutes",
         };
 
         private static FieldInfo SettingField(string name)

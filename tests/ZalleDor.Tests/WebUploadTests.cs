@@ -1,0 +1,73 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Xunit;
+
+namespace ZalleDor.Tests
+{
+    public class WebUploadTests
+    {
+        static WebUploadTests()
+        {
+            new System.Threading.Thread(() => StandIns.Scoreboard.Run(new[] { "7901" })) { IsBackground = true }.Start();
+        }
+
+        static XElement Status(string call)
+        {
+            return XElement.Parse(new WebClient().DownloadString("http://localhost:7901/")).Elements().SingleOrDefault(s => s.Element("Call").Value == call);
+        }
+
+        [Fact]
+        public void SendNowInTheWindowPostsTheStatus()
+        {
+            TestApp.NewSettingsFolder();
+            Variables.userCall = "KD9XYZ";
+            WebContestStatusUploader.Call = "";
+            Form1 f = TestApp.Start();
+            Form w = null;
+            Timer t = new Timer { Enabled = true };
+            t.Tick += (s, e) =>
+            {
+                t.Stop();
+                w = Application.OpenForms.OfType<frmWebContestUploaderOther>().Single();
+                TestApp.Get<TextBox>(w, "txtAddress").Text = "http://localhost:7901/";
+                foreach (Button b in w.Controls.OfType<Button>()) //Send now, then OK
+                {
+                    b.PerformClick();
+                }
+            };
+            TestApp.MenuItem(f, "otherOnlineScoreSitesToolStripMenuItem").PerformClick();
+            TestApp.Close(f);
+            Assert.StartsWith("Sent", TestApp.Get<Label>(w, "lblResult").Text);
+            XElement x = Status("KD9XYZ");
+            Assert.Equal(new[] { "ARRL Rookie Roundup", Variables.ModeForThisContest, "0", "0", "0", "0", "0", "0" }, x.Elements().Skip(1).Take(8).Select(e => e.Value));
+            Assert.Equal("Contacts,QSO Points,Multipliers,Score", string.Join(",", x.Elements("Score").Attributes().Select(a => a.Value)));
+            Assert.InRange((DateTime.UtcNow - DateTime.Parse(x.Element("TimeUTC").Value)).TotalMinutes, -1, 2);
+        }
+
+        [Fact]
+        public void MinuteTickSendsTheNewScoreOnceTheMinutesPassAndSaysWhenTheBoardIsDown()
+        {
+            TestApp.NewSettingsFolder();
+            WebContestStatusUploader.Enabled = true;
+            WebContestStatusUploader.Address = "http://localhost:7901/";
+            WebContestStatusUploader.Call = "KD9TIC";
+            WebContestStatusUploader.Minutes = 2;
+            Form1 f = TestApp.Start();
+            QSOList.QSOlist.Add(new VariablesQSORecord());
+            TestApp.Call(f, "UpdateScoreLabels");
+            TestApp.Call(f, "tmrMinute_Tick", null, null);
+            Assert.Null(Status("KD9TIC"));
+            TestApp.Call(f, "tmrMinute_Tick", null, null);
+            Assert.Equal("1", Status("KD9TIC").Element("Score").Value);
+            WebContestStatusUploader.Address = "http://localhost:7909/";
+            WebContestStatusUploader.Minutes = 1;
+            TestApp.Call(f, "tmrMinute_Tick", null, null);
+            WebContestStatusUploader.Enabled = false;
+            Assert.Contains("failed", TestApp.Get<Label>(f, "lblDialogue").Text);
+            TestApp.Close(f);
+        }
+    }
+}
