@@ -55,6 +55,7 @@ namespace ZalleDor
             "HistoryFile.UseHistoryFile", "HistoryFile.HistoryFileName", "SuperCheckPartial.SCPEnabled", "SuperCheckPartial.showResultsOnSeperateForm",
             "N3FJPTCP.TCPPort", "N3FJPAPIClient.Address", "N3FJPAPIClient.Port",
             "RigInterface.RigName", "RigInterface.PortName", "RigInterface.PortSpeed",
+            "WebContestStatusUploader.Enabled", "WebContestStatusUploader.Address", "WebContestStatusUploader.Call", "WebContestStatusUploader.Password", "WebContestStatusUploader.Minutes",
         };
 
         private static FieldInfo SettingField(string name)
