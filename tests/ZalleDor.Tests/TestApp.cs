@@ -16,6 +16,9 @@ namespace ZalleDor.Tests
         public static string NewSettingsFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "ZalleDorTest-" + Guid.NewGuid().ToString("N"));
+            //a fresh folder has the default settings: rerun the initializers of the settings' classes
+            typeof(Variables).TypeInitializer.Invoke(null, null);
+            typeof(MainWorker).TypeInitializer.Invoke(null, null);
             MainWorker.userPathSettings = folder;
             MainWorker.userPathShared = Path.Combine(folder, "Shared");
             MainWorker.userPathFile = Path.Combine(MainWorker.userPathShared, "RookieRoundup.db");
@@ -28,7 +31,14 @@ namespace ZalleDor.Tests
         /// </summary>
         public static Form1 Start()
         {
+            //a new program has no windows: close any an earlier test left open
+            while (Application.OpenForms.Count > 0)
+            {
+                Application.OpenForms[0].Dispose();
+            }
             MainWorker.LoadSettings();
+            //as under Application.Run: the saving thread reports back on the window's thread
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Form1 f = new Form1();
             f.Show();
             Pump(800);
