@@ -27,7 +27,31 @@ namespace ZalleDor
             }
             return "";
         }
-        public static string CanadianSectionFromCall(string prefix, int mode) { return ""; }
-        public static int CheckIfStateOrProvince(string abbreviation, bool provincesOnly) { return 0; }
+
+        //The province of a Canadian prefix's call area (VE3 is ON), with the NWT, PEI, NF and LB forms; "" when none
+        public static string CanadianSectionFromCall(string prefix, int mode)
+        {
+            switch (prefix.Length > 2 ? prefix.Substring(0, 3) : "")
+            {
+                case "VO1": return "NF";
+                case "VO2": return "LB";
+                case "VY0": return "NU";
+                case "VY1": return "YT";
+                case "VY2": return "PEI";
+            }
+            int area = prefix.Length > 0 ? "123456789".IndexOf(prefix[prefix.Length - 1]) : -1;
+            return area < 0 ? "" : "NS,QC,ON,MB,SK,AB,BC,NWT,NB".Split(',')[area];
+        }
+
+        //1 for a US state or DC, 2 for a Canadian province (the only ones when provincesOnly), else 0
+        public static int CheckIfStateOrProvince(string abbreviation, bool provincesOnly)
+        {
+            int i = Array.FindIndex(MiscellaneousFunctions.SectionLatLong, s => s.StartsWith(abbreviation + " "));
+            if (i < 0 || i >= MiscellaneousFunctions.FirstMexican)
+            {
+                return 0;
+            }
+            return i >= MiscellaneousFunctions.FirstProvince ? 2 : provincesOnly ? 0 : 1;
+        }
     }
 }

@@ -57,12 +57,60 @@ namespace ZalleDor
         private void allowDuplicatesToolStripMenuItem_Click(object sender, EventArgs e) { }
 
         //Entry fields
-        private void txtEntryCall_TextChanged(object sender, EventArgs e) { }
-        private void EscReset() { }
-        private void mnuBandCheckOnStartup() { }
-        private void mnuModeCheckOnStartup() { }
-        private void mnuBand_Click(object sender, EventArgs e) { }
-        private void mnuMode_Click(object sender, EventArgs e) { }
+        private void txtEntryCall_TextChanged(object sender, EventArgs e)
+        {
+            string[] country = CountryList.Lookup(txtEntryCall.Text) ?? new string[] { "", "", "", "", "" };
+            txtEntryPrefix.Text = country[0];
+            txtEntryCountryWorked.Text = country[1];
+            txtEntryContinent.Text = country[2];
+            txtEntryCQZone.Text = country[3];
+            txtEntryITUz.Text = country[4];
+        }
+
+        private void EscReset()
+        {
+            FormFunctions.ClearAllEntryTextBoxes(this);
+            lblDialogue.Text = "";
+            lblPossibleDuplicates.Text = "";
+            MainWorker.ListCallsInMainList(this, listView1);
+            txtEntryCall.Focus();
+        }
+
+        private void mnuBandCheckOnStartup()
+        {
+            foreach (ToolStripMenuItem item in mnuBand.DropDownItems)
+            {
+                item.Checked = item.Text == Variables.currentBand;
+            }
+            lblBand.Text = Variables.currentBand;
+        }
+
+        private void mnuModeCheckOnStartup()
+        {
+            foreach (ToolStripMenuItem item in mnuMode.DropDownItems)
+            {
+                item.Checked = item.Text == Variables.currentMode;
+            }
+            lblMode.Text = Variables.currentMode;
+        }
+
+        private void mnuBand_Click(object sender, EventArgs e)
+        {
+            Variables.currentBand = ((ToolStripMenuItem)sender).Text;
+            mnuBandCheckOnStartup();
+        }
+
+        private void mnuMode_Click(object sender, EventArgs e)
+        {
+            string mode = ((ToolStripMenuItem)sender).Text;
+            if (RigInterface.PH_CWorDig(mode) != RigInterface.PH_CWorDig(Variables.ModeForThisContest))
+            {
+                lblDialogue.Text = mode + " is not a mode of this " + Variables.ModeForThisContest + " contest.";
+                return;
+            }
+            Variables.currentMode = mode;
+            mnuModeCheckOnStartup();
+        }
 
         //DX spotting
         private void DisplaySpotOnMouseHover(string section) { }

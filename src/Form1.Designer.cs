@@ -186,8 +186,8 @@ namespace ZalleDor
             lblFormMiles = NewLabel("lblFormMiles", "", 1090, 230, 200);
             lblUserFrequency = NewLabel("lblUserFrequency", "", 1090, 260, 200);
             lblUserFrequency.Visible = false;
-            lblBand = NewLabel("lblBand", "", 1090, 70, 90, 36);
-            lblMode = NewLabel("lblMode", "", 1190, 70, 90, 36);
+            lblBand = NewLabel("lblBand", "", 1090, 150, 90, 36);
+            lblMode = NewLabel("lblMode", "", 1190, 150, 90, 36);
             lblBand.Font = lblMode.Font = new Font("Microsoft Sans Serif", 16F, FontStyle.Bold);
             lblMode.Click += lblMode_Click;
 

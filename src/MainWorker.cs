@@ -118,12 +118,71 @@ namespace ZalleDor
         public static void CheckStatusOfSavingThread(BackgroundWorker worker, Label lblDialogue) { }
 
         //Entry fields
-        public static void CallTab(TextBox txtCall, Label lblDialogue, Label lblPossibleDuplicates, Label lblSmallDialogue) { }
-        public static void SecondFieldEntry(Form1 f, TextBox txtCall, Label lblDialogue, Label lblPossibleDuplicates, Label lblSmallDialogue) { }
-        public static void LabelBearingLongPath(Label lblBearing) { }
-        public static string SectionContactTotals(string section) { return ""; }
-        public static void CopyLastContactToClipboard() { }
-        public static void UpdateOpTimeClockToRobotQuestion() { }
+        private static string callTabbed = "";
+
+        //Adds the call's country and continent to the dialogue and shows its earlier contacts
+        public static void CallTab(TextBox txtCall, Label lblDialogue, Label lblPossibleDuplicates, Label lblSmallDialogue)
+        {
+            callTabbed = txtCall.Text;
+            string[] country = CountryList.Lookup(txtCall.Text);
+            if (country != null)
+            {
+                lblDialogue.Text += (lblDialogue.Text.Length > 0 ? "\r\n" : "") + txtCall.Text + ": " + country[1] + ", " + country[2];
+            }
+            lblPossibleDuplicates.Text = "";
+            foreach (VariablesQSORecord q in QSOList.QSOlist.FindAll(x => x.fldCall == txtCall.Text))
+            {
+                lblPossibleDuplicates.Text += (lblPossibleDuplicates.Text.Length > 0 ? ";  " : "Worked before: ") + q.fldBand + " " + q.fldMode + " " + q.fldDateStr + " " + q.fldTimeOnStr;
+            }
+        }
+
+        //CallTab's work when the name field is entered without the call field's Leave having done it
+        public static void SecondFieldEntry(Form1 f, TextBox txtCall, Label lblDialogue, Label lblPossibleDuplicates, Label lblSmallDialogue)
+        {
+            if (txtCall.TextLength > 0 && txtCall.Text != callTabbed)
+            {
+                CallTab(txtCall, lblDialogue, lblPossibleDuplicates, lblSmallDialogue);
+            }
+        }
+
+        //Switches the bearing and miles between the short and the long path
+        public static void LabelBearingLongPath(Label lblBearing)
+        {
+            Label lblMiles = (Label)lblBearing.Parent.Controls["lblFormMiles"];
+            double miles;
+            if (lblMiles.Text.Length > 7 && double.TryParse(lblMiles.Text.Substring(7), out miles))
+            {
+                MiscellaneousFunctions.ShowBearingAndMiles(lblBearing, lblMiles, (MiscellaneousFunctions.LastBearing + 180) % 360, MiscellaneousFunctions.EarthCircumferenceMiles - miles);
+            }
+        }
+
+        public static string SectionContactTotals(string section)
+        {
+            return "Contacts: " + QSOList.QSOlist.FindAll(q => q.fldSPCNum == section).Count;
+        }
+
+        public static void CopyLastContactToClipboard()
+        {
+            try
+            {
+                VariablesQSORecord q = QSOList.QSOlist[QSOList.QSOlist.Count - 1];
+                Clipboard.SetText(string.Join(" ", q.fldCall, q.fldNameR, q.fldCheck, q.fldSPCNum, q.fldBand, q.fldMode, q.fldDateStr, q.fldTimeOnStr));
+            }
+            catch
+            { }
+        }
+
+        //Asks for the operating time so far, hours:minutes, and sets ContestSecondsElapsed from it
+        public static void UpdateOpTimeClockToRobotQuestion()
+        {
+            string answer = ContestSecondsElapsed / 3600 + ":" + (ContestSecondsElapsed / 60 % 60).ToString("00");
+            TimeSpan time;
+            if (InputBox.Display("Operating Time", "Please enter your operating time so far as hours:minutes, for example 2:30.", ref answer) == DialogResult.OK
+                && TimeSpan.TryParse(answer, out time))
+            {
+                ContestSecondsElapsed = (int)time.TotalSeconds;
+            }
+        }
 
         //DX spotting
         public static void SpotLast(Label lblDialogue) { }
