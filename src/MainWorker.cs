@@ -172,7 +172,7 @@ namespace ZalleDor
         private static readonly FieldInfo[] MainListColumns = typeof(VariablesQSORecord).GetFields()
             .Where(f => f.Name != "fldPrimaryKey" && f.Name != "fldTimeOnStr").OrderBy(f => f.Name, StringComparer.OrdinalIgnoreCase).ToArray();
 
-        private static ListViewItem MainListItem(VariablesQSORecord qso)
+        public static ListViewItem MainListItem(VariablesQSORecord qso)
         {
             ListViewItem item = new ListViewItem(qso.fldPrimaryKey.ToString());
             foreach (FieldInfo field in MainListColumns)

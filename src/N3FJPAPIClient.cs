@@ -33,7 +33,7 @@ namespace ZalleDor
         {
             if (entity.Length > 0 && Ask("WORKED " + field + " " + entity, lblDialogue) == "NO")
             {
-                lblDialogue.Text = "New country: " + entity;
+                Say(lblDialogue, "New country: " + entity);
             }
         }
 
@@ -44,6 +44,12 @@ namespace ZalleDor
                 client.Close();
                 client = null;
             }
+        }
+
+        //Adds a line to the dialogue, keeping what the entry checks said before
+        private static void Say(Label lblDialogue, string text)
+        {
+            lblDialogue.Text += (lblDialogue.Text.Length > 0 ? "\r\n" : "") + text;
         }
 
         private static string Ask(string line, Label lblDialogue)
@@ -63,7 +69,7 @@ namespace ZalleDor
             catch (Exception)
             {
                 CloseClient();
-                lblDialogue.Text = "The general log (AC Log) is not there at " + Address + ":" + Port + ".";
+                Say(lblDialogue, "The general log (AC Log) is not there at " + Address + ":" + Port + ".");
                 return null;
             }
         }

@@ -16,10 +16,11 @@ namespace ZalleDor.Tests
             TestApp.NewSettingsFolder();
             Form1 f = TestApp.Start();
             Variables.N3FJPTCPEnabled = true;
-            N3FJPTCP.TCPPort = 7810;
+            int port = TestApp.FreePort();
+            N3FJPTCP.TCPPort = port;
             TestApp.AnswerDialogs(DialogResult.OK);
             TestApp.MenuItem(f, "applicationProgramInterfaceAPIToolStripMenuItem").PerformClick();
-            TcpClient client = new TcpClient("127.0.0.1", 7810) { ReceiveTimeout = 3000 };
+            TcpClient client = new TcpClient("127.0.0.1", port) { ReceiveTimeout = 3000 };
             StreamReader reader = new StreamReader(client.GetStream());
             StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true };
             writer.WriteLine("SET txtEntryCall W1AW");
@@ -40,17 +41,16 @@ namespace ZalleDor.Tests
         [Fact]
         public void TransferSendsTheLogAndAnUnseenCountryIsNew()
         {
-            N3FJPAPIClient.Port = 7811;
             TestApp.NewSettingsFolder();
+            int port = N3FJPAPIClient.Port = TestApp.FreePort();
             Form1 f = TestApp.Start();
-            Assert.Equal("The general log (AC Log) is not there at localhost:7811.", LeaveCall(f, "Canada"));
-            new System.Threading.Thread(() => StandIns.GeneralLog.Run(new[] { "7811" })) { IsBackground = true }.Start();
-            TestApp.Pump(300);
+            Assert.StartsWith("The general log (AC Log) is not there at localhost:" + port + ".", LeaveCall(f, "Canada"));
+            TestApp.RunStandIn(StandIns.GeneralLog.Run, port);
             QSOList.QSOlist.Add(new VariablesQSORecord { fldCall = "W1AW", fldCountryWorked = "United States" });
             TestApp.MenuItem(f, "transferViaAPIToolStripMenuItem").PerformClick();
             Assert.Equal("Contacts sent to the general log via API: 1", TestApp.Get<Label>(f, "lblDialogue").Text);
-            Assert.Equal("New country: Canada", LeaveCall(f, "Canada"));
-            Assert.Equal("", LeaveCall(f, "United States"));
+            Assert.StartsWith("New country: Canada", LeaveCall(f, "Canada"));
+            Assert.DoesNotContain("New country", LeaveCall(f, "United States"));
             TestApp.Close(f);
         }
 

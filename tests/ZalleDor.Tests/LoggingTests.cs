@@ -126,8 +126,9 @@ namespace ZalleDor.Tests
             {
                 AddToFile("K" + i + "AA", "2026/01/01", "10:00");
             }
-            frmSplash.RegistrationServer = "localhost:7302";
-            new System.Threading.Thread(() => StandIns.RegistrationServer.Run(new[] { "7302" })) { IsBackground = true }.Start();
+            int port = TestApp.FreePort();
+            frmSplash.RegistrationServer = "localhost:" + port;
+            TestApp.RunStandIn(StandIns.RegistrationServer.Run, port);
             Form1 f = StartAs(ThisYear);
             string status = null;
             Timer answer = new Timer { Interval = 100 };

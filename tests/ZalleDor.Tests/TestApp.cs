@@ -13,12 +13,21 @@ namespace ZalleDor.Tests
     /// </summary>
     public static class TestApp
     {
+        private static Form1 last;
+
         public static string NewSettingsFolder()
         {
+            //the last window's contact is saved before the log file changes
+            for (int i = 0; i < 500 && last != null && Get<System.ComponentModel.BackgroundWorker>(last, "backgroundWorker1").IsBusy; i++)
+            {
+                Pump(10);
+            }
             string folder = Path.Combine(Path.GetTempPath(), "ZalleDorTest-" + Guid.NewGuid().ToString("N"));
-            //a fresh folder has the default settings: rerun the initializers of the settings' classes
-            typeof(Variables).TypeInitializer.Invoke(null, null);
-            typeof(MainWorker).TypeInitializer.Invoke(null, null);
+            //a fresh folder has the default settings: rerun the initializers of every class holding a setting
+            foreach (string name in (string[])typeof(MainWorker).GetField("SettingNames", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))
+            {
+                typeof(MainWorker).Assembly.GetType("ZalleDor." + name.Split('.')[0]).TypeInitializer.Invoke(null, null);
+            }
             MainWorker.userPathSettings = folder;
             MainWorker.userPathShared = Path.Combine(folder, "Shared");
             MainWorker.userPathFile = Path.Combine(MainWorker.userPathShared, "RookieRoundup.db");
@@ -40,9 +49,39 @@ namespace ZalleDor.Tests
             //as under Application.Run: the saving thread reports back on the window's thread
             System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Form1 f = new Form1();
+            last = f;
             f.Show();
             Pump(800);
             return f;
+        }
+
+        public static int FreePort()
+        {
+            System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// Starts a stand-in of stubs/StandIns in this process and waits until it takes connections on its port.
+        /// </summary>
+        public static void RunStandIn(Action<string[]> run, int port)
+        {
+            new System.Threading.Thread(() => run(new[] { port.ToString() })) { IsBackground = true }.Start();
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    new System.Net.Sockets.TcpClient("127.0.0.1", port).Close();
+                    return;
+                }
+                catch (System.Net.Sockets.SocketException)
+                {
+                    Pump(50);
+                }
+            }
         }
 
         public static void Close(Form1 f)

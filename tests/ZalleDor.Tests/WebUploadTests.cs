@@ -9,14 +9,17 @@ namespace ZalleDor.Tests
 {
     public class WebUploadTests
     {
+        static readonly int Port = TestApp.FreePort();
+        static readonly string Board = "http://localhost:" + Port + "/";
+
         static WebUploadTests()
         {
-            new System.Threading.Thread(() => StandIns.Scoreboard.Run(new[] { "7901" })) { IsBackground = true }.Start();
+            TestApp.RunStandIn(StandIns.Scoreboard.Run, Port);
         }
 
         static XElement Status(string call)
         {
-            return XElement.Parse(new WebClient().DownloadString("http://localhost:7901/")).Elements().SingleOrDefault(s => s.Element("Call").Value == call);
+            return XElement.Parse(new WebClient().DownloadString(Board)).Elements().SingleOrDefault(s => s.Element("Call").Value == call);
         }
 
         [Fact]
@@ -32,7 +35,7 @@ namespace ZalleDor.Tests
             {
                 t.Stop();
                 w = Application.OpenForms.OfType<frmWebContestUploaderOther>().Single();
-                TestApp.Get<TextBox>(w, "txtAddress").Text = "http://localhost:7901/";
+                TestApp.Get<TextBox>(w, "txtAddress").Text = Board;
                 foreach (Button b in w.Controls.OfType<Button>()) //Send now, then OK
                 {
                     b.PerformClick();
@@ -52,7 +55,7 @@ namespace ZalleDor.Tests
         {
             TestApp.NewSettingsFolder();
             WebContestStatusUploader.Enabled = true;
-            WebContestStatusUploader.Address = "http://localhost:7901/";
+            WebContestStatusUploader.Address = Board;
             WebContestStatusUploader.Call = "KD9TIC";
             WebContestStatusUploader.Minutes = 2;
             Form1 f = TestApp.Start();
@@ -62,7 +65,7 @@ namespace ZalleDor.Tests
             Assert.Null(Status("KD9TIC"));
             TestApp.Call(f, "tmrMinute_Tick", null, null);
             Assert.Equal("1", Status("KD9TIC").Element("Score").Value);
-            WebContestStatusUploader.Address = "http://localhost:7909/";
+            WebContestStatusUploader.Address = "http://localhost:" + TestApp.FreePort() + "/";
             WebContestStatusUploader.Minutes = 1;
             TestApp.Call(f, "tmrMinute_Tick", null, null);
             WebContestStatusUploader.Enabled = false;
