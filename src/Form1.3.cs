@@ -347,7 +347,7 @@ namespace ZalleDor
                 {
                     if (ApplicationPath.FileExists(MainWorker.userPathShared + "\\Call.wav"))
                     {
-                        player.SoundLocation = MainWorker.userPathShared + "\\Call.wav";
+                        player.SoundLocation = ApplicationPath.ToLocalPath(MainWorker.userPathShared + "\\Call.wav");
                         player.Play();
                     }
                 }
@@ -358,7 +358,7 @@ namespace ZalleDor
                 {
                     if (ApplicationPath.FileExists(MainWorker.userPathShared + "\\" + cleanName + ".wav"))
                     {
-                        player.SoundLocation = MainWorker.userPathShared + "\\" + cleanName + ".wav";
+                        player.SoundLocation = ApplicationPath.ToLocalPath(MainWorker.userPathShared + "\\" + cleanName + ".wav");
                         player.Play();
                     }
                 }

@@ -56,6 +56,7 @@ namespace ZalleDor
             "N3FJPTCP.TCPPort", "N3FJPAPIClient.Address", "N3FJPAPIClient.Port",
             "RigInterface.RigName", "RigInterface.PortName", "RigInterface.PortSpeed",
             "WebContestStatusUploader.Enabled", "WebContestStatusUploader.Address", "WebContestStatusUploader.Call", "WebContestStatusUploader.Password", "WebContestStatusUploader.Minutes",
+            "Juliet.Address",
         };
 
         private static FieldInfo SettingField(string name)
@@ -375,6 +376,12 @@ namespace ZalleDor
         public static void PostEnterProcessing(Form1 f, TextBox txtCall, TextBox txtFrequency) { }
 
         //Windows
-        public static void DisplayShortcutListForm(Form1 f) { }
+        public static void DisplayShortcutListForm(Form1 f)
+        {
+            new frmViewText(" Space: on to the next field\r\n Enter, or a click on the dialogue: log the contact\r\n Esc: clear the fields\r\n\r\n" +
+                " Clicks:\r\n Recent Contacts: copy the last contact\r\n A section: fill the section field\r\n" +
+                " The bearing: toggle short and long path\r\n The operating time: enter it\r\n The call label: copy \"Trying: call, country, frequency, band mode!\"\r\n",
+                "Shortcut List", true).Show(f);
+        }
     }
 }

@@ -64,6 +64,9 @@ namespace ZalleDor
             return "N NNE NE ENE E ESE SE SSE S SSW SW WSW W WNW NW NNW".Split(' ')[((int)Math.Round(bearing / 22.5) % 16 + 16) % 16];
         }
 
-        public static void DisplayHelpAbout() { }
+        public static void DisplayHelpAbout()
+        {
+            new frmViewText("\r\n FENVIDEX's ARRL Rookie Roundup Contest Log\r\n Version " + Constants.ProgramVersion + "\r\n www.fenvidex.example\r\n", "About", true).ShowDialog();
+        }
     }
 }

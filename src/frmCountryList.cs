@@ -1,11 +1,11 @@
-using System;
-using System.Collections.Generic;
-using System.Windows.Forms;
+using System.Linq;
 
 namespace ZalleDor
 {
-    public class frmCountryList : Form
+    //The countries, those worked marked
+    public class frmCountryList : frmViewText
     {
-        public frmCountryList() { }
+        public frmCountryList() : base(string.Join("\r\n", CountryList.countryNameUnique.Select(c =>
+            (QSOList.QSOlist.Exists(q => q.fldCountryWorked == c) ? " * " : "   ") + c)), "Country List (* worked)", false) { }
     }
 }
