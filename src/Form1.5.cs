@@ -1,4 +1,8 @@
 using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Net;
 using System.Windows.Forms;
 
 namespace ZalleDor
@@ -113,7 +117,93 @@ namespace ZalleDor
         }
 
         //Networking
-        private void SubscribeNetworkBandAndChat(NetworkBandAndChat nbac) { }
-        private void fileTimer_Tick(object sender, EventArgs e) { }
+        private string networkStatusSent = "";
+        private bool networkConnected;
+        private DateTime editMarkerSeen;
+
+        private void SubscribeNetworkBandAndChat(NetworkBandAndChat nbac)
+        {
+            nbac.MessageReceived += NetworkMessageReceived;
+            formNetworkDisplay.ChatEntered = text => nbac.SendFromClientToServer(NetworkLogging.Message("CHAT", WebUtility.HtmlEncode(text)));
+            if (NetworkBandAndChat.NetworkFunctionsEnabled || NetworkLogging.TCPNetworkLogging) nbac.StartService();
+        }
+
+        private string NetworkMessageReceived(string message)
+        {
+            switch (NetworkLogging.Field(message, "TRANSACTION"))
+            {
+                case "":  //a client's CHECK
+                    TellTCPClientsAboutFileChange();
+                    break;
+                case "SEND":  //the log, to a client
+                    return string.Join(Environment.NewLine, AccessDatabaseManager.Query(MainWorker.userPathFile, "select * from tblContacts").Select(q => NetworkLogging.Message("ADD", NetworkLogging.CreateStringRecord(q))));
+                case "ADD":
+                    VariablesQSORecord qso = NetworkLogging.ReadStringRecord(message);
+                    lock (NBaC)
+                    {
+                        if (!NetworkLogging.TCPNetworkClient)  //the server keys and saves it
+                        {
+                            qso.fldPrimaryKey = ++MainWorker.LastLoadedPrimaryKeyNumberIncrement;
+                            MainWorker.CCounter++;
+                            MainWorker.AddRecord(qso, 0);
+                        }
+                        BeginInvoke(new Action(() => ListNetworkRecord(qso)));
+                    }
+                    return NetworkLogging.Message("ADD", NetworkLogging.CreateStringRecord(qso));
+                case "CHECK":  //the server's log differs: ask for it
+                    BeginInvoke(new Action(() =>
+                    {
+                        if (NetworkLogging.TCPNetworkClient && NetworkLogging.Field(message, "XMLDATA") != "<COUNT>" + QSOList.QSOlist.Count + "</COUNT><LAST>" + QSOList.QSOlist.Select(q => q.fldPrimaryKey).LastOrDefault() + "</LAST>")
+                        {
+                            NBaC.SendFromClientToServer(NetworkLogging.Message("SEND", ""));
+                            MainWorker.NeedToList = true;
+                        }
+                    }));
+                    break;
+                case "HELLO":  //a station just connected: send ours again
+                case "STATUS":
+                case "CHAT":
+                    networkStatusSent = message.Contains(">HELLO<") ? "" : networkStatusSent;
+                    BeginInvoke(new Action(() => formNetworkDisplay.ShowMessage(message)));
+                    return message;
+            }
+            return null;
+        }
+
+        private void ListNetworkRecord(VariablesQSORecord qso)
+        {
+            int at = QSOList.QSOlist.FindLastIndex(q => q.fldPrimaryKey <= qso.fldPrimaryKey);
+            if (at < 0 || QSOList.QSOlist[at].fldPrimaryKey != qso.fldPrimaryKey)
+            {
+                QSOList.QSOlist.Insert(at + 1, qso);
+                MainWorker.NeedToList |= at < QSOList.QSOlist.Count - 2;  //an older one: list again
+                MainWorker.InsertCallInMainList(this, listView1, -1, qso);
+                ColorSectionsWorkedSingle(qso.fldSPCNum);
+                UpdateMultiplierListsSingle(qso);
+                MainWorker.UpdateScoreTotals(qso);
+                UpdateScoreLabels();
+            }
+            TCPEntryVerified |= qso.fldStation == NetworkBandAndChat.thisClientName;  //our last entry came back
+        }
+
+        //Our status when it changes; a shared log file another station changed
+        private void fileTimer_Tick(object sender, EventArgs e)
+        {
+            string status = WebUtility.HtmlEncode(Variables.currentBand + "\t" + Variables.currentMode + "\t" + Variables.userOperator);
+            bool connected = NBaC.ClientConnectionStatus();
+            if (NetworkBandAndChat.NetworkFunctionsEnabled && (status != networkStatusSent || connected != networkConnected))
+            {
+                NBaC.SendFromClientToServer(NetworkLogging.Message(connected && !networkConnected ? "HELLO" : "STATUS", status));
+                networkStatusSent = status;
+                networkConnected = connected;
+            }
+            if (NetworkLogging.TCPNetworkLogging || backgroundWorker1.IsBusy || accessingDatabase) return;
+            DateTime marker = File.GetLastWriteTimeUtc(ApplicationPath.ToLocalPath(MainWorker.userPathFile) + ".edit");
+            if (marker != editMarkerSeen || (string)AccessDatabaseManager.Execute(MainWorker.userPathFile, "select count(*) || ' ' || ifnull(max(fldPrimaryKey), 0) from tblContacts", new VariablesQSORecord()) != MainWorker.CCounter + " " + MainWorker.LastLoadedPrimaryKeyNumberIncrement)
+            {
+                editMarkerSeen = marker;
+                backgroundWorker1_RunWorkerCompleted(this, new RunWorkerCompletedEventArgs("Open", null, false));
+            }
+        }
     }
 }

@@ -56,6 +56,7 @@ namespace ZalleDor
             "N3FJPTCP.TCPPort", "N3FJPAPIClient.Address", "N3FJPAPIClient.Port",
             "RigInterface.RigName", "RigInterface.PortName", "RigInterface.PortSpeed",
             "WebContestStatusUploader.Enabled", "WebContestStatusUploader.Address", "WebContestStatusUploader.Call", "WebContestStatusUploader.Password", "WebContestStatusUploader.Minutes",
+            "NetworkBandAndChat.NetworkFunctionsEnabled", "NetworkBandAndChat.ServerName", "NetworkBandAndChat.Port", "NetworkBandAndChat.thisClientName", "NetworkLogging.TCPNetworkLogging", "NetworkLogging.TCPNetworkClient",
         };
 
         private static FieldInfo SettingField(string name)
