@@ -57,6 +57,7 @@ namespace ZalleDor
             "RigInterface.RigName", "RigInterface.PortName", "RigInterface.PortSpeed",
             "WebContestStatusUploader.Enabled", "WebContestStatusUploader.Address", "WebContestStatusUploader.Call", "WebContestStatusUploader.Password", "WebContestStatusUploader.Minutes",
             "Juliet.Address",
+            "NetworkBandAndChat.NetworkFunctionsEnabled", "NetworkBandAndChat.ServerName", "NetworkBandAndChat.Port", "NetworkBandAndChat.thisClientName", "NetworkLogging.TCPNetworkLogging", "NetworkLogging.TCPNetworkClient",
         };
 
         private static FieldInfo SettingField(string name)
