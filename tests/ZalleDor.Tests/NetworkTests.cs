@@ -25,10 +25,11 @@ namespace ZalleDor.Tests
             Variables.userCheck = DateTime.Now.ToString("yy");
             Variables.ModeForThisContest = Variables.currentMode = "SSB";
             Variables.currentBand = "20";
-            TcpListener server = new TcpListener(IPAddress.Loopback, 7710);
+            int port = NetworkBandAndChat.Port = TestApp.FreePort();
+            TcpListener server = new TcpListener(IPAddress.Loopback, port);
             if (client) server.Start();
             Form1 f = TestApp.Start();
-            TcpClient peer = client ? server.AcceptTcpClient() : new TcpClient("localhost", 7710);
+            TcpClient peer = client ? server.AcceptTcpClient() : new TcpClient("localhost", port);
             server.Stop();
             reader = new StreamReader(peer.GetStream());
             writer = new StreamWriter(peer.GetStream()) { AutoFlush = true };

@@ -22,11 +22,16 @@ namespace ZalleDor.Tests
             {
                 Pump(10);
             }
+            //a window the program closed itself (the trial's end) lives on in this process: stop its file checks
+            if (last != null)
+            {
+                Get<Timer>(last, "fileTimer").Enabled = false;
+            }
             string folder = Path.Combine(Path.GetTempPath(), "ZalleDorTest-" + Guid.NewGuid().ToString("N"));
             //a fresh folder has the default settings: rerun the initializers of every class holding a setting
             foreach (string name in (string[])typeof(MainWorker).GetField("SettingNames", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))
             {
-                typeof(MainWorker).Assembly.GetType("ZalleDor." + name.Split('.')[0]).TypeInitializer.Invoke(null, null);
+                typeof(MainWorker).Assembly.GetType("ZalleDor." + name.Split('.')[0]).TypeInitializer?.Invoke(null, null);
             }
             MainWorker.userPathSettings = folder;
             MainWorker.userPathShared = Path.Combine(folder, "Shared");
