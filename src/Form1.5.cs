@@ -137,10 +137,38 @@ namespace ZalleDor
         }
 
         //DX spotting
-        private void DisplaySpotOnMouseHover(string section) { }
-        private void TuneToLastSpotAfterLblSectionClick(string section) { }
-        private void CompletedBandMapClicking() { }
-        private void ShowSeparateDXForm() { }
+        private void DisplaySpotOnMouseHover(string section)
+        {
+            string[] spot = TelnetWorker.NeededSpot(section);
+            lblPossibleDuplicates.Text += "   Spot: " + spot[1] + " on " + spot[2];
+        }
+
+        private void TuneToLastSpotAfterLblSectionClick(string section)
+        {
+            string[] spot = TelnetWorker.NeededSpot(section);
+            if (spot != null)
+            {
+                txtEntryCall.Text = spot[1];
+                txtEntrySpcNum.Text = section;
+                if (RigInterface.PollingRig)
+                {
+                    RigInterface.ChangeFrequency(double.Parse(spot[2]), true, false);
+                }
+            }
+        }
+
+        private void CompletedBandMapClicking()
+        {
+            mnuBandCheckOnStartup();
+            mnuModeCheckOnStartup();
+        }
+
+        private void ShowSeparateDXForm()
+        {
+            Form w = new Form { Text = "DX Spots", Width = 1600, Height = 900 };
+            DXFiltering.SpotList(w, spot => true, false);
+            w.Show(this);
+        }
 
         //Rig and keyer
         private void SubscribeRigInterface(RigInterface rfi)

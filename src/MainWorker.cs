@@ -56,6 +56,7 @@ namespace ZalleDor
             "N3FJPTCP.TCPPort", "N3FJPAPIClient.Address", "N3FJPAPIClient.Port",
             "RigInterface.RigName", "RigInterface.PortName", "RigInterface.PortSpeed",
             "WebContestStatusUploader.Enabled", "WebContestStatusUploader.Address", "WebContestStatusUploader.Call", "WebContestStatusUploader.Password", "WebContestStatusUploader.Minutes",
+            "TelnetWorker.Enabled", "TelnetWorker.Host", "TelnetWorker.Port", "TelnetWorker.LoginCall", "TelnetWorker.KeepAliveMinutes", "DXFiltering.JumpToNextDXSpotOnEntry",
         };
 
         private static FieldInfo SettingField(string name)
@@ -369,10 +370,49 @@ namespace ZalleDor
         }
 
         //DX spotting
-        public static void SpotLast(Label lblDialogue) { }
-        public static void ToggleSpotStationsOnEntry(Form1 f, Label lblDialogue, ToolStripMenuItem item) { }
-        public static void ToggleJumpToNextDXSpotOnEntry(Form1 f, Label lblDialogue, ToolStripMenuItem item) { }
-        public static void PostEnterProcessing(Form1 f, TextBox txtCall, TextBox txtFrequency) { }
+        public static void SpotLast(Label lblDialogue)
+        {
+            VariablesQSORecord q = QSOList.QSOlist.LastOrDefault() ?? new VariablesQSORecord();
+            double mhz;
+            lblDialogue.Text = !double.TryParse(q.fldFrequency, out mhz) ? "Nothing to spot."
+                : telnetWorker.Send("DX " + (mhz * 1000).ToString("0.0", CultureInfo.InvariantCulture) + " " + q.fldCall) ? "Spotted " + q.fldCall + " on " + q.fldFrequency + "."
+                : "Not connected to the DX cluster.";
+        }
+
+        public static void ToggleSpotStationsOnEntry(Form1 f, Label lblDialogue, ToolStripMenuItem item)
+        {
+            Variables.SpotStationsOnEntry = Toggle(lblDialogue, item);
+        }
+
+        public static void ToggleJumpToNextDXSpotOnEntry(Form1 f, Label lblDialogue, ToolStripMenuItem item)
+        {
+            DXFiltering.JumpToNextDXSpotOnEntry = Toggle(lblDialogue, item);
+        }
+
+        private static bool Toggle(Label lblDialogue, ToolStripMenuItem item)
+        {
+            item.Checked = !item.Checked;
+            lblDialogue.Text = item.Text.Split('(')[0] + (item.Checked ? "is on." : "is off.");
+            return item.Checked;
+        }
+
+        //On the saving thread after a contact
+        public static void PostEnterProcessing(Form1 f, TextBox txtCall, TextBox txtFrequency)
+        {
+            f.Invoke(new Action(() =>
+            {
+                if (Variables.SpotStationsOnEntry)
+                {
+                    SpotLast((Label)f.Controls["lblDialogue"]);
+                }
+                TelnetWorker.ShowSpots();
+                int next = TelnetWorker.Spots.FindIndex(s => DXFiltering.JumpToNextDXSpotOnEntry && s[4].StartsWith("New"));
+                if (next >= 0)
+                {
+                    ResizeDXSpotting.c.Items[next].Selected = true;
+                }
+            }));
+        }
 
         //Windows
         public static void DisplayShortcutListForm(Form1 f) { }

@@ -46,7 +46,7 @@ namespace ZalleDor
         {
             for (int i = 0; i < MainWorker.SectionCounter; i++)
             {
-                MainWorker.lblSecCtl[i].ForeColor = OtherMultipliersSections160.Contains(MainWorker.lblSecAbbr[i]) ? Variables.MultiplierColorWorked : Variables.LabelForeColor;
+                MainWorker.lblSecCtl[i].ForeColor = OtherMultipliersSections160.Contains(MainWorker.lblSecAbbr[i]) ? Variables.MultiplierColorWorked : TelnetWorker.NeededSpot(MainWorker.lblSecAbbr[i]) != null ? Variables.MultiplierColorNeededSpot : Variables.LabelForeColor;
             }
         }
 

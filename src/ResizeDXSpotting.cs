@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace ZalleDor
@@ -9,6 +7,13 @@ namespace ZalleDor
         public static Form1 f;
         public static ListView c;
 
-        public static void ResizeForDXSpotting() { }
+        public static void ResizeForDXSpotting()
+        {
+            Control list = f.Controls["listView1"];
+            int more = list.Height / 2;
+            list.Height -= more;
+            c.Top -= more;
+            c.Height += more;
+        }
     }
 }
