@@ -214,6 +214,7 @@ namespace ZalleDor
                 case "SEND":  //the log, to a client
                     return string.Join(Environment.NewLine, AccessDatabaseManager.Query(MainWorker.userPathFile, "select * from tblContacts").Select(q => NetworkLogging.Message("ADD", NetworkLogging.CreateStringRecord(q))));
                 case "ADD":
+                    if (!NetworkLogging.TCPNetworkLogging) return null;
                     VariablesQSORecord qso = NetworkLogging.ReadStringRecord(message);
                     lock (NBaC)
                     {
@@ -235,7 +236,7 @@ namespace ZalleDor
                             MainWorker.NeedToList = true;
                         }
                     }));
-                    break;
+                    return message;
                 case "HELLO":  //a station just connected: send ours again
                 case "STATUS":
                 case "CHAT":

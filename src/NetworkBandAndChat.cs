@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Threading.Tasks;
 
 namespace ZalleDor
 {
@@ -92,11 +91,16 @@ namespace ZalleDor
             SendFromServerToClients(message);
         }
 
-        //The server hears itself too
+        //The server hears itself too, and sends on its answer
         public void SendFromServerToClients(string message)
         {
-            Write(message);
-            if (Serving()) Task.Run(() => MessageReceived(message));
+            if (!Serving())
+            {
+                Write(message);
+                return;
+            }
+            string answer = MessageReceived(message);
+            if (!string.IsNullOrEmpty(answer)) Write(answer);
         }
 
         public void StopService()

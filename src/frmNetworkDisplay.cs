@@ -35,7 +35,6 @@ namespace ZalleDor
         public void ShowMessage(string message)
         {
             string from = NetworkLogging.Field(message, "FROM");
-            if (!lvStations.Items.ContainsKey(from)) Show();
             if (NetworkLogging.Field(message, "TRANSACTION") == "CHAT")
             {
                 txtChat.AppendText(from + ": " + NetworkLogging.Field(message, "XMLDATA") + Environment.NewLine);

@@ -95,7 +95,7 @@ namespace ZalleDor.Tests
             Add(7, "K1ABC");
             Next("K1ABC");
             Log(f, "W2XYZ");
-            TestApp.Pump(300);
+            Assert.Contains(">2</fldPrimaryKey>", Next("W2XYZ"));  //the server's own contact, keyed
             writer.WriteLine("<BOR><NTWK><CHECK>");
             Assert.Contains("<COUNT>2</COUNT><LAST>2</LAST>", Next("CHECK"));
             Send("SEND", "");
