@@ -29,7 +29,7 @@ namespace ZalleDor
         {
             try
             {
-                SerialPort serial = new SerialPort(PortName, PortSpeed);
+                SerialPort serial = new SerialPort(PortName, PortSpeed) { ReadTimeout = 1000 };  //a radio that is off ends the polling
                 try
                 {
                     serial.Open();
