@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -37,9 +36,10 @@ namespace StandIns
                 for (string line; (line = reader.ReadLine()) != null; )
                 {
                     string[] w = line.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
-                    foreach (StreamWriter user in users.Keys.Where(u => w.Length > 2 && w[0].ToUpper() == "DX"))
+                    if (w.Length < 3 || w[0].ToUpper() != "DX") continue;
+                    foreach (StreamWriter user in users.Keys)
                     {
-                        user.WriteLine("DX de {0}: {1} {2} {3} {4:HHmm}Z", login, w[1], w[2].ToUpper(), w.Length > 3 ? w[3] : "", DateTime.UtcNow);
+                        lock (user) user.WriteLine("DX de {0}: {1} {2} {3} {4:HHmm}Z", login, w[1], w[2].ToUpper(), w.Length > 3 ? w[3] : "", DateTime.UtcNow);
                     }
                 }
             }
