@@ -411,7 +411,9 @@ namespace ZalleDor
                 int next = TelnetWorker.Spots.FindIndex(s => DXFiltering.JumpToNextDXSpotOnEntry && s[4].StartsWith("New"));
                 if (next >= 0)
                 {
+                    ResizeDXSpotting.c.SelectedItems.Clear();
                     ResizeDXSpotting.c.Items[next].Selected = true;
+                    ResizeDXSpotting.c.EnsureVisible(next);
                 }
             }));
         }
