@@ -8,6 +8,12 @@ namespace ZalleDor
     /// </summary>
     public static class FormFunctions
     {
+        //A line more in the dialogue, under what is there
+        public static void AddToDialogue(Label lblDialogue, string text)
+        {
+            lblDialogue.Text += (lblDialogue.Text.Length > 0 ? "\r\n" : "") + text;
+        }
+
         public static void SetTextToControl(Form f, Control c, string text, int position, bool replace)
         {
             if (f.InvokeRequired)

@@ -28,7 +28,7 @@ namespace ZalleDor
         private static string[] Row(string call)
         {
             string[] row;
-            History.TryGetValue(Parse(call)[0], out row);
+            History.TryGetValue(call.Trim().ToUpper(), out row);
             return row;
         }
 
@@ -65,7 +65,7 @@ namespace ZalleDor
 
         public static void NameForDialogue(TextBox txtName, Label lblDialogue, string call)
         {
-            if (txtName.TextLength > 0 && Row(call) != null) lblDialogue.Text = call + ": Hi " + txtName.Text + "!";
+            if (txtName.TextLength > 0 && Row(call) != null) FormFunctions.AddToDialogue(lblDialogue, call + ": Hi " + txtName.Text + "!");
         }
 
         //Fills the empty boxes of the form (not the spare one for unused columns)
@@ -78,7 +78,7 @@ namespace ZalleDor
             {
                 if (boxes[i].Parent != null && boxes[i].TextLength == 0) boxes[i].Text = row[i + 1];
             }
-            lblDialogue.Text = call + ": filled from the history file";
+            FormFunctions.AddToDialogue(lblDialogue, call + ": filled from the history file");
         }
     }
 }

@@ -314,7 +314,7 @@ namespace ZalleDor
             string[] country = CountryList.Lookup(txtCall.Text);
             if (country != null)
             {
-                lblDialogue.Text += (lblDialogue.Text.Length > 0 ? "\r\n" : "") + txtCall.Text + ": " + country[1] + ", " + country[2];
+                FormFunctions.AddToDialogue(lblDialogue, txtCall.Text + ": " + country[1] + ", " + country[2]);
             }
             lblPossibleDuplicates.Text = "";
             foreach (VariablesQSORecord q in QSOList.QSOlist.FindAll(x => x.fldCall == txtCall.Text))

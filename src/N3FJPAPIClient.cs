@@ -33,7 +33,7 @@ namespace ZalleDor
         {
             if (entity.Length > 0 && Ask("WORKED " + field + " " + entity, lblDialogue) == "NO")
             {
-                Say(lblDialogue, "New country: " + entity);
+                FormFunctions.AddToDialogue(lblDialogue, "New country: " + entity);
             }
         }
 
@@ -47,11 +47,6 @@ namespace ZalleDor
         }
 
         //Adds a line to the dialogue, keeping what the entry checks said before
-        private static void Say(Label lblDialogue, string text)
-        {
-            lblDialogue.Text += (lblDialogue.Text.Length > 0 ? "\r\n" : "") + text;
-        }
-
         private static string Ask(string line, Label lblDialogue)
         {
             try
@@ -69,7 +64,7 @@ namespace ZalleDor
             catch (Exception)
             {
                 CloseClient();
-                Say(lblDialogue, "The general log (AC Log) is not there at " + Address + ":" + Port + ".");
+                FormFunctions.AddToDialogue(lblDialogue, "The general log (AC Log) is not there at " + Address + ":" + Port + ".");
                 return null;
             }
         }

@@ -26,7 +26,7 @@ namespace ZalleDor.Tests
             box("txtEntryCheck").Text = "80";
             TestApp.Call(f, "txtEntryCall_Leave", f, EventArgs.Empty);
             Assert.Equal("80 Joe CT", box("txtEntryCheck").Text + " " + box("txtEntryNameR").Text + " " + box("txtEntrySpcNum").Text);
-            Assert.StartsWith("W1AW: Hi Joe!", TestApp.Get<Label>(f, "lblDialogue").Text);
+            Assert.Contains("W1AW: Hi Joe!", TestApp.Get<Label>(f, "lblDialogue").Text);
             TestApp.Close(f);
             HistoryFile.UseHistoryFile = false;
         }
