@@ -25,6 +25,5 @@ namespace ZalleDor
             }
             lv.EndUpdate();
         }
-
     }
 }

@@ -48,12 +48,10 @@ namespace ZalleDor
             this.Close();
         }
 
+        //AssignColors has set the lists' and fields' fonts
         private void UpdateCustomizedColorsAndFonts()
         {
             this.Font = Variables.FormFont;
-            listView1.Font = Variables.MainListFont;
-            lvDXSpot.Font = Variables.DXListFont;
-            txtEntryCall.Font = Variables.TextBoxFont;
         }
 
         //Log a contact
@@ -182,8 +180,8 @@ namespace ZalleDor
                 Variables.currentBand = BandSectionStateLookup.BandFromFrequency(mhz.ToString());
                 Variables.currentMode = mode;
                 txtEntryFrequency.Text = RigInterface.strFrequency;
-                lblBand.Text = Variables.currentBand;
-                lblMode.Text = mode;
+                mnuBandCheckOnStartup();
+                mnuModeCheckOnStartup();
             }));
         }
 

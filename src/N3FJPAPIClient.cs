@@ -46,7 +46,7 @@ namespace ZalleDor
             }
         }
 
-        //Adds a line to the dialogue, keeping what the entry checks said before
+        //One request, its one-line answer; null, said in the dialogue, when the general log is not there
         private static string Ask(string line, Label lblDialogue)
         {
             try

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -16,8 +17,12 @@ namespace ZalleDor
             Text = "Contacts per Hour (UTC)";
             ClientSize = new Size(640, 360);
             ResizeRedraw = true;
-            DateTime t;
-            var times = QSOList.QSOlist.Where(q => DateTime.TryParse(q.fldDateStr + " " + q.fldTimeOnStr, out t)).Select(q => DateTime.Parse(q.fldDateStr + " " + q.fldTimeOnStr)).ToList();
+            List<DateTime> times = new List<DateTime>();
+            foreach (VariablesQSORecord q in QSOList.QSOlist)
+            {
+                DateTime t;
+                if (DateTime.TryParse(q.fldDateStr + " " + q.fldTimeOnStr, out t)) times.Add(t);
+            }
             if (times.Count > 0)
             {
                 first = times.Min().Date.AddHours(times.Min().Hour);

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace ZalleDor
@@ -17,12 +16,13 @@ namespace ZalleDor
             {
                 foreach (string section in MiscellaneousFunctions.SectionLatLong)
                 {
-                    string[] f = section.Split(' ');
-                    Color color = OtherMultiplierLists.OtherMultipliersSections160.Contains(f[0]) ? Variables.MultiplierColorWorked : Variables.LabelForeColor;
-                    float x = (float)(double.Parse(f[2], CultureInfo.InvariantCulture) + 162) * 7, y = (float)(68 - double.Parse(f[1], CultureInfo.InvariantCulture)) * 10;
+                    string name = section.Split(' ')[0];
+                    double lat, lon;
+                    MiscellaneousFunctions.LatLong(name, out lat, out lon);
+                    Color color = OtherMultiplierLists.OtherMultipliersSections160.Contains(name) ? Variables.MultiplierColorWorked : Variables.LabelForeColor;
                     using (Brush b = new SolidBrush(color))
                     {
-                        e.Graphics.DrawString(f[0], Font, b, x, y);
+                        e.Graphics.DrawString(name, Font, b, (float)(lon + 162) * 7, (float)(68 - lat) * 10);
                     }
                 }
             };
