@@ -95,7 +95,7 @@ namespace ZalleDor
         }
 
         //Takes a CAT answer ("FA" + 11-digit Hz, "MD" + mode digit, without ";") into mhz or mode
-        public static void ParseAnswer(string answer, ref double mhz, ref string mode)
+        private static void ParseAnswer(string answer, ref double mhz, ref string mode)
         {
             long hz;
             int digit;

@@ -36,7 +36,7 @@ namespace ZalleDor
         }
 
         //null when sent, else why not
-        public static string Send()
+        private static string Send()
         {
             XElement status = new XElement("ContestStatus", new XElement("Call", Call), new XElement("Password", Password),
                 new XElement("Contest", "ARRL Rookie Roundup"), new XElement("Mode", Variables.ModeForThisContest),

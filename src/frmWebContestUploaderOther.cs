@@ -8,27 +8,20 @@ namespace ZalleDor
         private CheckBox chkEnabled;
         private TextBox txtAddress, txtCall, txtPassword;
         private NumericUpDown numMinutes;
-        private Label lblResult = new Label { Bounds = new Rectangle(10, 205, 420, 40) };
 
         public frmWebContestUploaderOther()
         {
             Text = "Web Upload";
-            ClientSize = new Size(440, 250);
+            ClientSize = new Size(440, 210);
             chkEnabled = Row(new CheckBox { Checked = WebContestStatusUploader.Enabled }, "Upload", 0);
             txtAddress = Row(new TextBox { Text = WebContestStatusUploader.Address }, "Scoreboard address", 1);
             txtCall = Row(new TextBox { Text = WebContestStatusUploader.Call }, "Your call there", 2);
             txtPassword = Row(new TextBox { Text = WebContestStatusUploader.Password, UseSystemPasswordChar = true }, "Password", 3);
             numMinutes = Row(new NumericUpDown { Minimum = 1, Value = WebContestStatusUploader.Minutes }, "Every (minutes)", 4);
-            Button btnSend = new Button { Text = "Send now", Bounds = new Rectangle(160, 170, 100, 28) };
             Button btnOK = new Button { Text = "OK", DialogResult = DialogResult.OK, Bounds = new Rectangle(340, 170, 80, 28) };
-            Controls.AddRange(new Control[] { btnSend, btnOK, lblResult });
+            Controls.Add(btnOK);
             AcceptButton = btnOK;
             btnOK.Click += (s, e) => Save();
-            btnSend.Click += (s, e) =>
-            {
-                Save();
-                lblResult.Text = WebContestStatusUploader.Send() ?? "Sent.";
-            };
         }
 
         private T Row<T>(T c, string caption, int row) where T : Control

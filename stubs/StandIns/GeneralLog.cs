@@ -1,4 +1,5 @@
 // Stand-in for the general log (AC Log) and its API (N3FJPAPIClient; README): keeps the contacts it is sent.
+// Lines: "ADD <fldName=value>..." (tab-separated) -> OK; "WORKED COUNTRYWORKED <country>" -> YES or NO.
 // Run: mono stubs/StandIns/bin/Debug/net48/StandIns.exe GeneralLog [port, default 7801]
 using System.Collections.Generic;
 using System.IO;

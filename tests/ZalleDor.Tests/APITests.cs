@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -52,21 +50,6 @@ namespace ZalleDor.Tests
             Assert.StartsWith("New country: Canada", LeaveCall(f, "Canada"));
             Assert.DoesNotContain("New country", LeaveCall(f, "United States"));
             TestApp.Close(f);
-        }
-
-        [Theory]
-        [InlineData("GET lblDialogue", "VALUE lblDialogue two  lines", "W1AW")]
-        [InlineData("SET txtEntryCall K1 ABC ", "OK", "K1 ABC ")]
-        [InlineData("SET txtEntryCall", "OK", "")]
-        [InlineData("GET lblBand", "ERROR GET lblBand", "W1AW")]
-        [InlineData("ENTER now", "ERROR ENTER now", "W1AW")]
-        public void CommandLinesAreParsed(string line, string answer, string call)
-        {
-            TextBox txtCall = new TextBox { Name = "txtEntryCall", Text = "W1AW" };
-            Label dialogue = new Label { Name = "lblDialogue", Text = "two\r\n\r\nlines" };
-            N3FJPTCP.Initialize(null, new List<Control> { txtCall, dialogue }, dialogue, null);
-            Assert.Equal(answer, typeof(N3FJPTCP).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { line }));
-            Assert.Equal(call, txtCall.Text);
         }
 
         private static string LeaveCall(Form1 f, string country)

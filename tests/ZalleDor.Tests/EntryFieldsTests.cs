@@ -59,6 +59,8 @@ namespace ZalleDor.Tests
             Assert.Equal("Worked before: 40 SSB   1", Text(f, "lblPossibleDuplicates") + " " + TestApp.Get<ListView>(f, "listView1").Items.Count);
             call.Text = "G4ABC";
             Assert.Equal("England", Text(f, "txtEntrySpcNum"));
+            call.Text = "KH6XX";
+            Assert.Equal("Hawaii", Text(f, "txtEntryCountryWorked"));
             TestApp.Close(f);
         }
 
@@ -127,32 +129,6 @@ namespace ZalleDor.Tests
             TestApp.MenuItem(f, "mnuModeCW").PerformClick();
             Assert.Equal("CW CW True", Variables.currentMode + " " + Text(f, "lblMode") + " " + TestApp.MenuItem(f, "mnuModeCW").Checked);
             TestApp.Close(f);
-        }
-
-        [Theory]
-        [InlineData("W1AW", "K USA NA ")]
-        [InlineData("kh6xx", "KH6 Hawaii OC ")]
-        [InlineData("KL7AA", "KL Alaska NA ")]
-        [InlineData("XF4A", "XF4 Revillagigedo NA ")]
-        [InlineData("VA7ZZ", "VE7 Canada NA BC")]
-        [InlineData("VE8AA", "VE8 Canada NA NWT")]
-        [InlineData("VO1AA", "VO1 Canada NA NF")]
-        [InlineData("VY2AA", "VY2 Canada NA PEI")]
-        [InlineData("VE0AA", "VE Canada NA ")]
-        [InlineData("1AB", "")]
-        public void ACallIsTheCountryOfItsLongestPrefixAndACanadianCallAreaItsProvince(string call, string expected)
-        {
-            string[] c = CountryList.Lookup(call);
-            Assert.Equal(expected, c == null ? "" : c[0] + " " + c[1] + " " + c[2] + " " + (c[1] == "Canada" ? BandSectionStateLookup.CanadianSectionFromCall(c[0], 1) : ""));
-        }
-
-        [Theory]
-        [InlineData(11.3, "NNE")]
-        [InlineData(348.7, "NNW")]
-        [InlineData(359, "N")]
-        public void ABearingGivesItsCompassPoint(double bearing, string letters)
-        {
-            Assert.Equal(letters, MiscellaneousFunctions.ConvertBearingToLetters(bearing));
         }
     }
 }

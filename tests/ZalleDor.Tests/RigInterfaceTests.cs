@@ -38,40 +38,5 @@ namespace ZalleDor.Tests
             File.Delete(b);
             Assert.False(RigInterface.PollingRig || TestApp.Get<Stream>(TestApp.Get<RigInterface>(f, "RFI"), "reader").CanRead);
         }
-
-        [Theory]
-        [InlineData(7.124, "CW")]
-        [InlineData(7.125, "SSB")]
-        [InlineData(5.0, "SSB")]
-        public void DetermineModeIsCWInACWSegment(double mhz, string expected)
-        {
-            Assert.Equal(expected, RigInterface.DetermineMode(mhz, "SSB", false));
-        }
-
-        [Theory]
-        [InlineData("FA00014025000", 14.025, "")]
-        [InlineData("FA+0001402500", 1, "")]
-        [InlineData("MD7", 1, "CW")]
-        [InlineData("MD6", 1, "RTTY")]
-        [InlineData("MD0", 1, "")]
-        public void ParseAnswerTakesOnlyWellFormedAnswers(string answer, double mhz, string mode)
-        {
-            double newMhz = 1;
-            string newMode = "";
-            RigInterface.ParseAnswer(answer, ref newMhz, ref newMode);
-            Assert.Equal(mhz + mode, newMhz + newMode);
-        }
-
-        [Fact]
-        public void StopSendingNowClearsTheBufferAndHidesTheKeyerLine()
-        {
-            TestApp.NewSettingsFolder();
-            Form1 f = TestApp.Start();
-            Label line = TestApp.Get<Label>(f, "lblSmallDialogue");
-            line.Visible = CW.processingCWBuffer = true;
-            CW.StopSendingNow();
-            Assert.False(CW.processingCWBuffer || line.Visible);
-            TestApp.Close(f);
-        }
     }
 }

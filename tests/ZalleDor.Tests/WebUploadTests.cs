@@ -23,34 +23,6 @@ namespace ZalleDor.Tests
         }
 
         [Fact]
-        public void SendNowInTheWindowPostsTheStatus()
-        {
-            TestApp.NewSettingsFolder();
-            Variables.userCall = "KD9XYZ";
-            WebContestStatusUploader.Call = "";
-            Form1 f = TestApp.Start();
-            Form w = null;
-            Timer t = new Timer { Enabled = true };
-            t.Tick += (s, e) =>
-            {
-                t.Stop();
-                w = Application.OpenForms.OfType<frmWebContestUploaderOther>().Single();
-                TestApp.Get<TextBox>(w, "txtAddress").Text = Board;
-                foreach (Button b in w.Controls.OfType<Button>()) //Send now, then OK
-                {
-                    b.PerformClick();
-                }
-            };
-            TestApp.MenuItem(f, "otherOnlineScoreSitesToolStripMenuItem").PerformClick();
-            TestApp.Close(f);
-            Assert.StartsWith("Sent", TestApp.Get<Label>(w, "lblResult").Text);
-            XElement x = Status("KD9XYZ");
-            Assert.Equal(new[] { "ARRL Rookie Roundup", Variables.ModeForThisContest, "0", "0", "0", "0", "0", "0" }, x.Elements().Skip(1).Take(8).Select(e => e.Value));
-            Assert.Equal("Contacts,QSO Points,Multipliers,Score", string.Join(",", x.Elements("Score").Attributes().Select(a => a.Value)));
-            Assert.InRange((DateTime.UtcNow - DateTime.Parse(x.Element("TimeUTC").Value)).TotalMinutes, -1, 2);
-        }
-
-        [Fact]
         public void MinuteTickSendsTheNewScoreOnceTheMinutesPassAndSaysWhenTheBoardIsDown()
         {
             TestApp.NewSettingsFolder();

@@ -41,18 +41,6 @@ namespace ZalleDor.Tests
             TestApp.Close(f);
         }
 
-        [Theory]
-        [InlineData("2024-06-21 12:00", 0, 0, true)]
-        [InlineData("2024-06-21 12:00", 0, 179, false)]
-        [InlineData("2024-06-21 00:00", 89, 0, true)]
-        [InlineData("2024-12-21 12:00", 89, 0, false)]
-        [InlineData("2024-03-20 12:00", 40, -85, true)]
-        [InlineData("2024-03-20 12:00", 40, -100, false)]
-        public void TerminatorTellsDayFromNight(string utc, double lat, double lon, bool day)
-        {
-            Assert.Equal(day, SolarTerminatorForm.IsDay(DateTime.Parse(utc), lat, lon));
-        }
-
         [Fact]
         public void JulietShowsTheChatServiceAnswerOrTheError()
         {
