@@ -54,11 +54,13 @@ namespace ZalleDor
         public void ClosePort()
         {
             PollingRig = false;
-            if (reader != null)
+            try
             {
-                reader.Close();
-                writer.Close();
+                reader?.Close();
+                writer?.Close();
             }
+            catch (IOException)  //a second close while a read still waits on a radio that is off, or commands left for a port that is gone
+            { }
         }
 
         private void Poll()

@@ -12,8 +12,7 @@ namespace ZalleDor.Tests
         [Fact]
         public void WindowFollowsTheRigASpotMovesItCloseClosesThePort()
         {
-            TestApp.NewSettingsFolder();
-            string a = Path.GetTempFileName(), b = a + "b";
+            string folder = TestApp.NewSettingsFolder(), a = Path.GetTempFileName(), b = a + "b";
             Process socat = Process.Start("socat", "pty,raw,echo=0,link=" + a + " pty,raw,echo=0,link=" + b);
             SpinWait.SpinUntil(() => File.Exists(b), 5000);
             new Thread(() => { try { StandIns.Rig.Run(new[] { b, "14.2" }); } catch { } }) { IsBackground = true }.Start();
@@ -31,12 +30,16 @@ namespace ZalleDor.Tests
             TestApp.Pump(900);
             Assert.Equal("40", TestApp.Get<Label>(f, "lblBand").Text);
 
+            //the radio stops answering: closing still saves the settings
+            Process.Start("kill", "-STOP " + socat.Id).WaitForExit();
+            TestApp.Pump(1500);
             TestApp.Close(f);
             RigInterface.RigName = "None";
             socat.Kill();
             File.Delete(a);
             File.Delete(b);
             Assert.False(RigInterface.PollingRig || TestApp.Get<Stream>(TestApp.Get<RigInterface>(f, "RFI"), "reader").CanRead);
+            Assert.True(File.Exists(Path.Combine(folder, "Settings.xml")));
         }
     }
 }
