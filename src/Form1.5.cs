@@ -177,6 +177,11 @@ namespace ZalleDor
         {
             rfi.RigPolled += (mhz, mode) => BeginInvoke(new Action(() =>
             {
+                if (mhz == 0)
+                {
+                    lblDialogue.Text = "The radio on " + RigInterface.PortName + " " + mode + ".";
+                    return;
+                }
                 Variables.currentBand = BandSectionStateLookup.BandFromFrequency(mhz.ToString());
                 Variables.currentMode = mode;
                 txtEntryFrequency.Text = RigInterface.strFrequency;

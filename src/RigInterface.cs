@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Ports;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace ZalleDor
 {
@@ -22,7 +23,7 @@ namespace ZalleDor
         private static Stream reader, writer;
         private static string pendingCommand = "";
 
-        //Raised from the polling thread with the radio's frequency (MHz) and mode
+        //Raised from the polling thread with the radio's frequency (MHz) and mode, or with 0 and why there is none
         public event Action<double, string> RigPolled;
 
         public bool OpenPort()
@@ -44,6 +45,7 @@ namespace ZalleDor
             }
             catch
             {
+                RigPolled?.Invoke(0, "can't be opened");
                 return false;
             }
             PollingRig = true;
@@ -80,6 +82,7 @@ namespace ZalleDor
             }
             catch
             {
+                if (PollingRig) RigPolled?.Invoke(0, "stopped answering");  //not closed by ClosePort
                 PollingRig = false;
             }
         }
@@ -89,11 +92,18 @@ namespace ZalleDor
             writer.Write(Encoding.ASCII.GetBytes(commands), 0, commands.Length);
             writer.Flush();
             string answer = "";
-            for (int c = reader.ReadByte(); c != ';'; c = reader.ReadByte())
+            for (int c = ReadByte(); c != ';'; c = ReadByte())
             {
                 answer += c < 0 ? throw new EndOfStreamException() : (char)c;
             }
             return answer;
+        }
+
+        //A byte of the answer, or a TimeoutException after a second as the serial port's ReadTimeout (a pseudo-terminal has none)
+        private static int ReadByte()
+        {
+            Task<int> read = Task.Run(() => reader.ReadByte());
+            return read.Wait(1000) ? read.Result : throw new TimeoutException();
         }
 
         //Takes a CAT answer ("FA" + 11-digit Hz, "MD" + mode digit, without ";") into mhz or mode

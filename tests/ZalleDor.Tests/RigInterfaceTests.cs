@@ -30,9 +30,10 @@ namespace ZalleDor.Tests
             TestApp.Pump(900);
             Assert.Equal("40", TestApp.Get<Label>(f, "lblBand").Text);
 
-            //the radio stops answering: closing still saves the settings
+            //the radio stops answering: the window says so, and closing still saves the settings
             Process.Start("kill", "-STOP " + socat.Id).WaitForExit();
-            TestApp.Pump(1500);
+            TestApp.Pump(2000);
+            Assert.EndsWith("stopped answering.", TestApp.Get<Label>(f, "lblDialogue").Text);
             TestApp.Close(f);
             RigInterface.RigName = "None";
             socat.Kill();
