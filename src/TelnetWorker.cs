@@ -56,7 +56,7 @@ namespace ZalleDor
 
         public void CloseTelnet()
         {
-            client?.Close();
+            Interlocked.Exchange(ref client, null)?.Close();
         }
 
         public void StartDXSpottingFormInvisibly()
@@ -75,9 +75,9 @@ namespace ZalleDor
 
         private void Read(object tcp)
         {
+            TcpClient c = (TcpClient)tcp;
             try
             {
-                TcpClient c = (TcpClient)tcp;
                 c.Connect(Host, Port);
                 writer = new StreamWriter(c.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
                 Send(LoginCall.Length > 0 ? LoginCall : Variables.userCall);
@@ -86,6 +86,11 @@ namespace ZalleDor
                     string line = reader.ReadLine() ?? throw new EndOfStreamException();
                     ResizeDXSpotting.f.BeginInvoke(new Action(() => AddSpot(line)));
                 }
+            }
+            catch (Exception) when (client == c)  //not closed by CloseTelnet: the cluster is gone, drop it
+            {
+                c.Close();
+                ResizeDXSpotting.f.BeginInvoke(new Action(() => FormFunctions.AddToDialogue((Label)ResizeDXSpotting.f.Controls["lblDialogue"], "Disconnected from the DX cluster at " + Host + ":" + Port + ".")));
             }
             catch (Exception)
             { }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
 using Xunit;
@@ -75,6 +76,19 @@ namespace ZalleDor.Tests
             Wait(() => TelnetWorker.Spots.Count == 4);
             Assert.Equal("JA1ABC", TestApp.Get<ListView>(f, "lvDXSpot").SelectedItems[0].SubItems[1].Text);
             Assert.Equal("Spotted W1AW on 14.2. W1AW 14.20000 USA Dupe,,Worked,New country", Text(f, "lblDialogue") + string.Join(" ", TelnetWorker.Spots[0].Take(4)) + " " + string.Join(",", TelnetWorker.Spots.Select(s => s[4])));
+
+            //the cluster goes down: the dialogue says so, and nothing is spotted
+            TcpListener gone = new TcpListener(IPAddress.Loopback, 0);
+            gone.Start();
+            TelnetWorker.Port = ((IPEndPoint)gone.LocalEndpoint).Port;
+            MainWorker.telnetWorker.OpenTelnet();
+            TcpClient cluster = gone.AcceptTcpClient();
+            new StreamReader(cluster.GetStream()).ReadLine();
+            cluster.Close();
+            Wait(() => Text(f, "lblDialogue").Contains("Disconnected"));
+            string said = Text(f, "lblDialogue");
+            MainWorker.PostEnterProcessing(f, null, null);
+            Assert.EndsWith("Disconnected from the DX cluster at localhost:" + TelnetWorker.Port + ". Not connected to the DX cluster.", said + " " + Text(f, "lblDialogue"));
             TestApp.Close(f);
         }
 
