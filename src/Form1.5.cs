@@ -150,13 +150,19 @@ namespace ZalleDor
             string[] spot = TelnetWorker.NeededSpot(section);
             if (spot != null)
             {
-                txtEntryCall.Text = spot[1];
+                TakeSpot(spot);
                 txtEntrySpcNum.Text = section;
-                if (RigInterface.PollingRig)
-                {
-                    RigInterface.ChangeFrequency(double.Parse(spot[2]), true, false);
-                }
             }
+        }
+
+        //Selects the spot in lvDXSpot and takes it as a click on it does: the entry filled and the rig tuned
+        public void TakeSpot(string[] spot)
+        {
+            int i = TelnetWorker.Spots.IndexOf(spot);
+            lvDXSpot.SelectedItems.Clear();
+            lvDXSpot.Items[i].Selected = true;
+            lvDXSpot.EnsureVisible(i);
+            lvDXSpot_Click(lvDXSpot, EventArgs.Empty);
         }
 
         private void CompletedBandMapClicking()

@@ -403,17 +403,15 @@ namespace ZalleDor
         {
             f.Invoke(new Action(() =>
             {
-                if (Variables.SpotStationsOnEntry)
-                {
-                    SpotLast((Label)f.Controls["lblDialogue"]);
-                }
                 TelnetWorker.ShowSpots();
                 int next = TelnetWorker.Spots.FindIndex(s => DXFiltering.JumpToNextDXSpotOnEntry && s[4].StartsWith("New"));
                 if (next >= 0)
                 {
-                    ResizeDXSpotting.c.SelectedItems.Clear();
-                    ResizeDXSpotting.c.Items[next].Selected = true;
-                    ResizeDXSpotting.c.EnsureVisible(next);
+                    f.TakeSpot(TelnetWorker.Spots[next]);
+                }
+                if (Variables.SpotStationsOnEntry)  //after the spot taken, so the dialogue says whether it was sent
+                {
+                    SpotLast((Label)f.Controls["lblDialogue"]);
                 }
             }));
         }

@@ -10,14 +10,7 @@ namespace ZalleDor
             Text = "Band Map: " + Variables.currentBand + " meters";
             Width = 1000;
             ListView lv = DXFiltering.SpotList(this, s => DXFiltering.Band(s) == Variables.currentBand, true);
-            lv.Click += (s, e) =>
-            {
-                string[] spot = (string[])lv.SelectedItems[0].Tag;
-                call.Text = spot[1];
-                frequency.Text = spot[2];
-                band.Text = DXFiltering.Band(spot);
-                mode.Text = RigInterface.DetermineMode(double.Parse(spot[2]), "SSB", false);
-            };
+            lv.Click += (s, e) => ((Form1)Owner).TakeSpot((string[])lv.SelectedItems[0].Tag);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace ZalleDor.Tests
             Assert.Equal(Variables.MultiplierColorNeededSpot, ma.ForeColor);
             TestApp.Call(f, "SectionMouseHover", ma, EventArgs.Empty);
             TestApp.Call(f, "SectionMouseClick", ma, EventArgs.Empty);
-            Assert.StartsWith("K1ABC MA Massachusetts   Contacts: 0   Spot: K1ABC on 3.55000", Text(f, "txtEntryCall", "txtEntrySpcNum", "lblPossibleDuplicates"));
+            Assert.StartsWith("K1ABC 3.55000 MA Massachusetts   Contacts: 0   Spot: K1ABC on 3.55000", Text(f, "txtEntryCall", "txtEntryFrequency", "txtEntrySpcNum", "lblPossibleDuplicates"));
             ListView lv = TestApp.Get<ListView>(f, "lvDXSpot");
             lv.Items[0].Selected = true;
             TestApp.Call(f, "lvDXSpot_Click", lv, EventArgs.Empty);
@@ -74,7 +74,7 @@ namespace ZalleDor.Tests
             QSOList.QSOlist.Add(new VariablesQSORecord { fldCall = "W1AW", fldBand = "20", fldFrequency = "14.2" });
             MainWorker.PostEnterProcessing(f, null, null);
             Wait(() => TelnetWorker.Spots.Count == 4);
-            Assert.Equal("JA1ABC", TestApp.Get<ListView>(f, "lvDXSpot").SelectedItems[0].SubItems[1].Text);
+            Assert.Equal("JA1ABC 21.02500", Text(f, "txtEntryCall", "txtEntryFrequency"));
             Assert.Equal("Spotted W1AW on 14.2. W1AW 14.20000 USA Dupe,,Worked,New country", Text(f, "lblDialogue") + string.Join(" ", TelnetWorker.Spots[0].Take(4)) + " " + string.Join(",", TelnetWorker.Spots.Select(s => s[4])));
 
             //the cluster goes down: the dialogue says so, and nothing is spotted
