@@ -108,7 +108,10 @@ namespace ZalleDor
             }
             string call = m.Groups[2].Value.ToUpper();
             string[] country = CountryList.Lookup(call) ?? new[] { "", "", "" }, history;
-            string qth = HistoryFile.History.TryGetValue(call, out history) && history[9].Length > 0 ? history[9] : country[1];
+            VariablesQSORecord logged = QSOList.QSOlist.FindLast(q => q.fldCall == call && !string.IsNullOrEmpty(q.fldSPCNum));
+            string qth = logged != null ? logged.fldSPCNum : HistoryFile.History.TryGetValue(call, out history) && history[9].Length > 0 ? history[9]
+                : country[1] == "Canada" ? BandSectionStateLookup.CanadianSectionFromCall(country[0], 1) : "";
+            qth = qth == "NWT" ? "NT" : qth == "PEI" ? "PE" : qth == "NF" || qth == "LB" ? "NL" : qth.Length > 0 ? qth : country[1];  //as the call field's Leave has them
             string[] spot = { "", call, (double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) / 1000).ToString("N5"), qth, "", m.Groups[3].Value, country[0], m.Groups[4].Value, country[2], "", "" };
             if (MiscellaneousFunctions.LatLong(Variables.userState, out lat1, out lon1) && MiscellaneousFunctions.LatLong(qth, out lat2, out lon2))
             {

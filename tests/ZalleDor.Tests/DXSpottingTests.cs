@@ -64,7 +64,7 @@ namespace ZalleDor.Tests
         [Fact]
         public void SpotOnEntryAndJumpOnEntry()
         {
-            Form1 f = Start("21025 JA1ABC", "7200 W1AW", "14250 VE3XYZ");
+            Form1 f = Start("14250 VE3XYZ", "21025 JA1ABC", "7200 W1AW");
             TestApp.Call(f, "btnSpotLast_Click", null, null);
             Assert.StartsWith("Nothing", Text(f, "lblDialogue"));
             foreach (string item in new[] { "spotOnEntry", "jumpToNextSpotOnEntry" })
@@ -75,7 +75,7 @@ namespace ZalleDor.Tests
             MainWorker.PostEnterProcessing(f, null, null);
             Wait(() => TelnetWorker.Spots.Count == 4);
             Assert.Equal("JA1ABC 21.02500", Text(f, "txtEntryCall", "txtEntryFrequency"));
-            Assert.Equal("Spotted W1AW on 14.2. W1AW 14.20000 USA Dupe,,Worked,New country", Text(f, "lblDialogue") + string.Join(" ", TelnetWorker.Spots[0].Take(4)) + " " + string.Join(",", TelnetWorker.Spots.Select(s => s[4])));
+            Assert.Equal("Spotted W1AW on 14.2. W1AW 14.20000 USA Dupe,Worked,New country,New section", Text(f, "lblDialogue") + string.Join(" ", TelnetWorker.Spots[0].Take(4)) + " " + string.Join(",", TelnetWorker.Spots.Select(s => s[4])));
 
             //the cluster goes down: the dialogue says so, and nothing is spotted
             TcpListener gone = new TcpListener(IPAddress.Loopback, 0);
