@@ -108,6 +108,10 @@ namespace ZalleDor
             {
                 item.Checked = item.Text == Variables.currentBand;
             }
+            if (checkBox1.Checked && lblBand.Text != Variables.currentBand)
+            {
+                MainWorker.ListCallsInMainList(this, listView1);
+            }
             lblBand.Text = Variables.currentBand;
         }
 

@@ -209,6 +209,7 @@ namespace ZalleDor
             radioButtonLast20 = Place(new RadioButton(), "radioButtonLast20", "Last 20", 230, 380, 100, 30);
             radioButtonLast20.Checked = true;
             radioButtonLast20.Enter += radioButtonLast20_Enter;
+            radioButtonLast20.CheckedChanged += checkBox1_CheckedChanged;
             radioButtonAl = Place(new RadioButton(), "radioButtonAl", "All", 335, 380, 70, 30);
             radioButtonAl.Enter += radioButtonAl_Enter;
             checkBox1 = Place(new CheckBox(), "checkBox1", "Current band only", 410, 380, 200, 30);

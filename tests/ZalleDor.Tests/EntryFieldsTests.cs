@@ -120,9 +120,13 @@ namespace ZalleDor.Tests
         public void BandAndModeMenusShowAndSwitchTheCurrentChoice()
         {
             Form1 f = Start();
+            ListView list = TestApp.Get<ListView>(f, "listView1");
+            TestApp.Get<RadioButton>(f, "radioButtonAl").Checked = true;
+            Assert.Equal(3, list.Items.Count);
+            TestApp.Get<CheckBox>(f, "checkBox1").Checked = true;
             Assert.True(TestApp.MenuItem(f, "mnuBand15").Checked);
             TestApp.MenuItem(f, "mnuBand40").PerformClick();
-            Assert.Equal("40 40 False", Variables.currentBand + " " + Text(f, "lblBand") + " " + TestApp.MenuItem(f, "mnuBand15").Checked);
+            Assert.Equal("40 40 False 3", Variables.currentBand + " " + Text(f, "lblBand") + " " + TestApp.MenuItem(f, "mnuBand15").Checked + " " + list.Items.Count);
             TestApp.MenuItem(f, "mnuModeCW").PerformClick();
             Assert.Equal("SSB SSB", Variables.currentMode + " " + Text(f, "lblMode"));
             Variables.ModeForThisContest = "CW";
