@@ -22,7 +22,11 @@ namespace ZalleDor
             if (txtEntryCall.TextLength > 0)
             {
                 PreviousContactInfo(txtEntryCall.Text);
-                if (Variables.ListPreviousMatchesOnCallTab)
+                if (Variables.ListPreviousMatchesOnCallTab && chkAnyPortionOfCall.Checked)
+                {
+                    DupeCheck.ListPrevousContactsIncludingPartials(txtEntryCall.Text, listView1);
+                }
+                else if (Variables.ListPreviousMatchesOnCallTab)
                 {
                     DupeCheck.ListPrevousContacts(txtEntryCall.Text, listView1);
                 }

@@ -57,6 +57,10 @@ namespace ZalleDor.Tests
             Assert.Equal("ON ON", Text(f, "txtEntrySpcNum", "txtEntryState"));
             Assert.EndsWith("VE3XYZ: Canada, NA", Text(f, "lblDialogue"));
             Assert.Equal("Worked before: 40 SSB   1", Text(f, "lblPossibleDuplicates") + " " + TestApp.Get<ListView>(f, "listView1").Items.Count);
+            TestApp.Get<CheckBox>(f, "chkAnyPortionOfCall").Checked = true;
+            call.Text = "XYZ";
+            TestApp.Call(f, "txtEntryCall_Leave", call, EventArgs.Empty);
+            Assert.Equal(2, TestApp.Get<ListView>(f, "listView1").Items.Count);
             call.Text = "G4ABC";
             Assert.Equal("England", Text(f, "txtEntrySpcNum"));
             call.Text = "KH6XX";
