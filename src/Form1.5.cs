@@ -127,6 +127,10 @@ namespace ZalleDor
         private void mnuBand_Click(object sender, EventArgs e)
         {
             Variables.currentBand = ((ToolStripMenuItem)sender).Text;
+            if (txtEntryBand.TextLength > 0)
+            {
+                txtEntryBand.Text = Variables.currentBand;
+            }
             mnuBandCheckOnStartup();
         }
 
@@ -139,6 +143,10 @@ namespace ZalleDor
                 return;
             }
             Variables.currentMode = mode;
+            if (txtEntryMode.TextLength > 0)
+            {
+                txtEntryMode.Text = mode;
+            }
             mnuModeCheckOnStartup();
         }
 

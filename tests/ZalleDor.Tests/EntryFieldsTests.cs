@@ -129,13 +129,15 @@ namespace ZalleDor.Tests
             Assert.Equal(3, list.Items.Count);
             TestApp.Get<CheckBox>(f, "checkBox1").Checked = true;
             Assert.True(TestApp.MenuItem(f, "mnuBand15").Checked);
+            f.Controls["txtEntryBand"].Text = "15";
+            f.Controls["txtEntryMode"].Text = "SSB";
             TestApp.MenuItem(f, "mnuBand40").PerformClick();
-            Assert.Equal("40 40 False 3", Variables.currentBand + " " + Text(f, "lblBand") + " " + TestApp.MenuItem(f, "mnuBand15").Checked + " " + list.Items.Count);
+            Assert.Equal("40 40 40 False 3", Variables.currentBand + " " + Text(f, "lblBand", "txtEntryBand") + " " + TestApp.MenuItem(f, "mnuBand15").Checked + " " + list.Items.Count);
             TestApp.MenuItem(f, "mnuModeCW").PerformClick();
-            Assert.Equal("SSB SSB", Variables.currentMode + " " + Text(f, "lblMode"));
+            Assert.Equal("SSB SSB SSB", Variables.currentMode + " " + Text(f, "lblMode", "txtEntryMode"));
             Variables.ModeForThisContest = "CW";
             TestApp.MenuItem(f, "mnuModeCW").PerformClick();
-            Assert.Equal("CW CW True", Variables.currentMode + " " + Text(f, "lblMode") + " " + TestApp.MenuItem(f, "mnuModeCW").Checked);
+            Assert.Equal("CW CW CW True", Variables.currentMode + " " + Text(f, "lblMode", "txtEntryMode") + " " + TestApp.MenuItem(f, "mnuModeCW").Checked);
             TestApp.Close(f);
         }
     }
