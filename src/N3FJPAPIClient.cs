@@ -31,7 +31,7 @@ namespace ZalleDor
 
         public static void CheckMasterFileForEntity(string entity, Label lblDialogue, string field)
         {
-            if (entity.Length > 0 && Ask("WORKED " + field + " " + entity, lblDialogue) == "NO")
+            if (entity.Length > 0 && Ask("WORKED " + field + " " + entity, null) == "NO")
             {
                 FormFunctions.AddToDialogue(lblDialogue, "New country: " + entity);
             }
@@ -46,7 +46,7 @@ namespace ZalleDor
             }
         }
 
-        //One request, its one-line answer; null, said in the dialogue, when the general log is not there
+        //One request, its one-line answer; null, said in the dialogue if one is given, when the general log is not there
         private static string Ask(string line, Label lblDialogue)
         {
             try
@@ -64,7 +64,10 @@ namespace ZalleDor
             catch (Exception)
             {
                 CloseClient();
-                FormFunctions.AddToDialogue(lblDialogue, "The general log (AC Log) is not there at " + Address + ":" + Port + ".");
+                if (lblDialogue != null)
+                {
+                    FormFunctions.AddToDialogue(lblDialogue, "The general log (AC Log) is not there at " + Address + ":" + Port + ".");
+                }
                 return null;
             }
         }

@@ -42,9 +42,11 @@ namespace ZalleDor.Tests
             TestApp.NewSettingsFolder();
             int port = N3FJPAPIClient.Port = TestApp.FreePort();
             Form1 f = TestApp.Start();
-            Assert.StartsWith("The general log (AC Log) is not there at localhost:" + port + ".", LeaveCall(f, "Canada"));
-            TestApp.RunStandIn(StandIns.GeneralLog.Run, port);
+            Assert.DoesNotContain("general log", LeaveCall(f, "Canada"));
             QSOList.QSOlist.Add(new VariablesQSORecord { fldCall = "W1AW", fldCountryWorked = "United States" });
+            TestApp.MenuItem(f, "transferViaAPIToolStripMenuItem").PerformClick();
+            Assert.EndsWith("The general log (AC Log) is not there at localhost:" + port + ".", TestApp.Get<Label>(f, "lblDialogue").Text);
+            TestApp.RunStandIn(StandIns.GeneralLog.Run, port);
             TestApp.MenuItem(f, "transferViaAPIToolStripMenuItem").PerformClick();
             Assert.Equal("Contacts sent to the general log via API: 1", TestApp.Get<Label>(f, "lblDialogue").Text);
             Assert.StartsWith("New country: Canada", LeaveCall(f, "Canada"));
