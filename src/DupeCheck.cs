@@ -21,7 +21,7 @@ namespace ZalleDor
             lv.Items.Clear();
             foreach (VariablesQSORecord q in QSOList.QSOlist.FindAll(match))
             {
-                lv.Items.Add(MainWorker.MainListItem(q));
+                lv.Items.Add(MainWorker.MainListItem(q, lv));
             }
             lv.EndUpdate();
         }

@@ -175,12 +175,13 @@ namespace ZalleDor
         private static readonly FieldInfo[] MainListColumns = typeof(VariablesQSORecord).GetFields()
             .Where(f => f.Name != "fldPrimaryKey" && f.Name != "fldTimeOnStr").OrderBy(f => f.Name, StringComparer.OrdinalIgnoreCase).ToArray();
 
-        public static ListViewItem MainListItem(VariablesQSORecord qso)
+        //A hidden (zero-width) column shows nothing: Mono draws a right-aligned one's text over the column before it
+        public static ListViewItem MainListItem(VariablesQSORecord qso, ListView lv)
         {
             ListViewItem item = new ListViewItem(qso.fldPrimaryKey.ToString());
             foreach (FieldInfo field in MainListColumns)
             {
-                item.SubItems.Add(Convert.ToString(field.GetValue(qso), CultureInfo.InvariantCulture) + (field.Name == "fldDateStr" ? " " + qso.fldTimeOnStr : ""));
+                item.SubItems.Add(lv.Columns[item.SubItems.Count].Width == 0 ? "" : Convert.ToString(field.GetValue(qso), CultureInfo.InvariantCulture) + (field.Name == "fldDateStr" ? " " + qso.fldTimeOnStr : ""));
             }
             return item;
         }
@@ -211,7 +212,7 @@ namespace ZalleDor
             {
                 if (ListsQSO(QSOList.QSOlist[i]))
                 {
-                    lv.Items.Add(MainListItem(QSOList.QSOlist[i]));
+                    lv.Items.Add(MainListItem(QSOList.QSOlist[i], lv));
                 }
             }
             lv.EndUpdate();
@@ -231,7 +232,7 @@ namespace ZalleDor
             }
             if (ListsQSO(qso))
             {
-                lv.Items.Insert(Math.Max(position, 0), MainListItem(qso));
+                lv.Items.Insert(Math.Max(position, 0), MainListItem(qso, lv));
                 if (lv.Items.Count > 20 && ((RadioButton)f.Controls["radioButtonLast20"]).Checked)
                 {
                     lv.Items.RemoveAt(20);
