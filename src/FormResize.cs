@@ -21,6 +21,7 @@ namespace ZalleDor
         {
             designSize = new Size(designWidth, designHeight);
             scaleFonts = !fixedFonts;
+            lastFactorX = 1;  //the lists' columns are at their design widths
             foreach (Control c in f.Controls)
             {
                 designBounds[c] = new Rectangle((int)(c.Left * sizeFactor), (int)(c.Top * sizeFactor) + verticalOffset, (int)(c.Width * sizeFactor), (int)(c.Height * sizeFactor));
@@ -40,6 +41,7 @@ namespace ZalleDor
             }
             double fx = (double)f.ClientSize.Width / designSize.Width;
             double fy = (double)f.ClientSize.Height / designSize.Height;
+            double cx = f.Width / 1920.0;  //columns: on the base SaveColumnWidth keeps them in
             f.SuspendLayout();
             foreach (Control c in f.Controls)
             {
@@ -61,11 +63,14 @@ namespace ZalleDor
                 {
                     foreach (ColumnHeader column in ((ListView)c).Columns)
                     {
-                        column.Width = (int)(column.Width * fx / lastFactorX);
+                        //unrounded while the user leaves the column as it is, so that no rounding adds up
+                        double width = column.Tag is double && (int)Math.Round((double)column.Tag) == column.Width ? (double)column.Tag : column.Width;
+                        column.Tag = width * cx / lastFactorX;
+                        column.Width = (int)Math.Round((double)column.Tag);
                     }
                 }
             }
-            lastFactorX = fx;
+            lastFactorX = cx;
             f.ResumeLayout();
         }
 

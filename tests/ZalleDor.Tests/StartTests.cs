@@ -30,7 +30,7 @@ namespace ZalleDor.Tests
             list.Columns[4].Width = 222;
             list.Columns[6].DisplayIndex = 1;
             TestApp.Call(f, "listView1_ColumnReordered", list, new ColumnReorderedEventArgs(3, 1, list.Columns[6]));
-            f.Bounds = new System.Drawing.Rectangle(10, 20, 1500, 900);
+            System.Drawing.Rectangle bounds = f.Bounds = new System.Drawing.Rectangle(10, 20, f.Width, 900);
             Variables.userCall = "W1AW";
             TestApp.Close(f);
             Assert.True(File.Exists(Path.Combine(folder, "Settings.xml")));
@@ -40,9 +40,9 @@ namespace ZalleDor.Tests
             f = TestApp.Start();
             list = TestApp.Get<ListView>(f, "listView1");
             Assert.Equal("W1AW", Variables.userCall);
-            Assert.Equal(new System.Drawing.Rectangle(10, 20, 1500, 900), f.Bounds);
+            Assert.Equal(bounds, f.Bounds);
             Assert.Equal(1, list.Columns[6].DisplayIndex);
-            Assert.InRange(list.Columns[4].Width, 215, 229);
+            Assert.Equal(222, list.Columns[4].Width);
 
             TestApp.AnswerDialogs(DialogResult.Yes, DialogResult.OK);
             TestApp.MenuItem(f, "widthsToolStripMenuItem1").PerformClick();
