@@ -23,7 +23,7 @@ namespace ZalleDor
                 {
                     c.BackColor = Variables.LabelBackColor;
                     c.ForeColor = Variables.LabelForeColor;
-                    if (adjustFonts) c.Font = Variables.LabelFont;
+                    if (adjustFonts && c.Name != "lblBand" && c.Name != "lblMode") c.Font = Variables.LabelFont;  //these two keep their bold
                 }
                 else if (c is ListView || c is ListBox)
                 {

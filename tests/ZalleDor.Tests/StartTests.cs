@@ -64,6 +64,7 @@ namespace ZalleDor.Tests
 
             f = TestApp.Start();
             Assert.Equal(dark.ToArgb(), f.BackColor.ToArgb());
+            Assert.True(TestApp.Get<Label>(f, "lblBand").Font.Bold && TestApp.Get<Label>(f, "lblMode").Font.Bold);
             TestApp.Close(f);
         }
     }
