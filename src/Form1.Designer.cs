@@ -334,6 +334,7 @@ namespace ZalleDor
             NewItem("dXSpotsSummaryGraphToolStripMenuItem", "DX Spots Summary Graph", dXSpotsSummaryGraphToolStripMenuItem_Click, mnuView);
             NewItem("grayLineMapToolStripMenuItem", "Gray Line Map", grayLineMapToolStripMenuItem_Click, mnuView);
             NewItem("askJulietChatbotToolStripMenuItem", "Ask Juliet Chatbot", askJulietChatbotToolStripMenuItem_Click, mnuView);
+            NewItem("networkStatusAndChatToolStripMenuItem", "Network Status and Chat", (s, e) => formNetworkDisplay.Show(), mnuView);
 
             ToolStripMenuItem mnuHelp = NewItem("mnuHelp", "&Help", null, null);
             aboutToolStripMenuItem = NewItem("aboutToolStripMenuItem", "About", aboutToolStripMenuItem_Click, mnuHelp);

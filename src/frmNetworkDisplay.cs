@@ -41,6 +41,10 @@ namespace ZalleDor
                 Show();
                 return;
             }
+            if (NetworkLogging.Field(message, "TRANSACTION") == "HELLO" && from != NetworkBandAndChat.thisClientName)
+            {
+                Show();
+            }
             lvStations.Items.RemoveByKey(from);
             lvStations.Items.Add(new ListViewItem((from + "\t" + NetworkLogging.Field(message, "XMLDATA")).Split('\t')) { Name = from });
         }

@@ -81,12 +81,17 @@ namespace ZalleDor.Tests
         public void ServerSharesBandChatAndContactsWithAStation()
         {
             Form1 f = Start("localhost", false);
+            Form display = TestApp.Get<Form>(f, "formNetworkDisplay");
+            Assert.False(display.Visible);  //our own HELLO
+            TestApp.MenuItem(f, "networkStatusAndChatToolStripMenuItem").PerformClick();
+            Assert.True(display.Visible);
+            display.Hide();
             Send("HELLO", "40\tCW");
+            Next("localhost</FROM><TRANSACTION>STATUS</TRANSACTION><XMLDATA>20\tSSB");
+            TestApp.Pump(100);
+            Assert.True(display.Visible);
             Send("CHAT", "hi &amp; 73");
             Next("hi &amp; 73");
-            Next("localhost</FROM><TRANSACTION>STATUS</TRANSACTION><XMLDATA>20\tSSB");
-            Form display = TestApp.Get<Form>(f, "formNetworkDisplay");
-            Assert.True(display.Visible);
             Assert.Equal("localhost20SSB,station240CW", Rows(display, "lvStations", 0, 1, 2));
             Assert.Contains("station2: hi & 73", TestApp.Get<TextBox>(display, "txtChat").Text);
             TestApp.Get<Action<string>>(display, "ChatEntered")("73");
