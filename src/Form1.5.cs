@@ -108,6 +108,10 @@ namespace ZalleDor
             {
                 item.Checked = item.Text == Variables.currentBand;
             }
+            if (checkBox1.Checked && lblBand.Text != Variables.currentBand)
+            {
+                MainWorker.ListCallsInMainList(this, listView1);
+            }
             lblBand.Text = Variables.currentBand;
         }
 
@@ -123,6 +127,10 @@ namespace ZalleDor
         private void mnuBand_Click(object sender, EventArgs e)
         {
             Variables.currentBand = ((ToolStripMenuItem)sender).Text;
+            if (txtEntryBand.TextLength > 0)
+            {
+                txtEntryBand.Text = Variables.currentBand;
+            }
             mnuBandCheckOnStartup();
         }
 
@@ -135,6 +143,10 @@ namespace ZalleDor
                 return;
             }
             Variables.currentMode = mode;
+            if (txtEntryMode.TextLength > 0)
+            {
+                txtEntryMode.Text = mode;
+            }
             mnuModeCheckOnStartup();
         }
 

@@ -57,6 +57,10 @@ namespace ZalleDor.Tests
             Assert.Equal("ON ON", Text(f, "txtEntrySpcNum", "txtEntryState"));
             Assert.EndsWith("VE3XYZ: Canada, NA", Text(f, "lblDialogue"));
             Assert.Equal("Worked before: 40 SSB   1", Text(f, "lblPossibleDuplicates") + " " + TestApp.Get<ListView>(f, "listView1").Items.Count);
+            TestApp.Get<CheckBox>(f, "chkAnyPortionOfCall").Checked = true;
+            call.Text = "XYZ";
+            TestApp.Call(f, "txtEntryCall_Leave", call, EventArgs.Empty);
+            Assert.Equal(2, TestApp.Get<ListView>(f, "listView1").Items.Count);
             call.Text = "G4ABC";
             Assert.Equal("England", Text(f, "txtEntrySpcNum"));
             call.Text = "KH6XX";
@@ -120,14 +124,20 @@ namespace ZalleDor.Tests
         public void BandAndModeMenusShowAndSwitchTheCurrentChoice()
         {
             Form1 f = Start();
+            ListView list = TestApp.Get<ListView>(f, "listView1");
+            TestApp.Get<RadioButton>(f, "radioButtonAl").Checked = true;
+            Assert.Equal(3, list.Items.Count);
+            TestApp.Get<CheckBox>(f, "checkBox1").Checked = true;
             Assert.True(TestApp.MenuItem(f, "mnuBand15").Checked);
+            f.Controls["txtEntryBand"].Text = "15";
+            f.Controls["txtEntryMode"].Text = "SSB";
             TestApp.MenuItem(f, "mnuBand40").PerformClick();
-            Assert.Equal("40 40 False", Variables.currentBand + " " + Text(f, "lblBand") + " " + TestApp.MenuItem(f, "mnuBand15").Checked);
+            Assert.Equal("40 40 40 False 3", Variables.currentBand + " " + Text(f, "lblBand", "txtEntryBand") + " " + TestApp.MenuItem(f, "mnuBand15").Checked + " " + list.Items.Count);
             TestApp.MenuItem(f, "mnuModeCW").PerformClick();
-            Assert.Equal("SSB SSB", Variables.currentMode + " " + Text(f, "lblMode"));
+            Assert.Equal("SSB SSB SSB", Variables.currentMode + " " + Text(f, "lblMode", "txtEntryMode"));
             Variables.ModeForThisContest = "CW";
             TestApp.MenuItem(f, "mnuModeCW").PerformClick();
-            Assert.Equal("CW CW True", Variables.currentMode + " " + Text(f, "lblMode") + " " + TestApp.MenuItem(f, "mnuModeCW").Checked);
+            Assert.Equal("CW CW CW True", Variables.currentMode + " " + Text(f, "lblMode", "txtEntryMode") + " " + TestApp.MenuItem(f, "mnuModeCW").Checked);
             TestApp.Close(f);
         }
     }
