@@ -40,6 +40,7 @@ namespace ZalleDor
         {
             tmrOnStartAfterLoad.Enabled = false;
             UpdateTitleBar();
+            TrialCheck();
             txtEntryCall.Focus();
         }
 
@@ -232,6 +233,10 @@ namespace ZalleDor
                         {
                             NBaC.SendFromClientToServer(NetworkLogging.Message("SEND", ""));
                             MainWorker.NeedToList = true;
+                        }
+                        else if (NetworkLogging.TCPNetworkClient && fileTimer.Enabled)  //caught up, and no trial window open
+                        {
+                            TrialCheck();
                         }
                     }));
                     return message;

@@ -560,6 +560,12 @@ namespace ZalleDor
 
         public void LogTheContact()
         {
+            TrialCheck();
+            if (IsDisposed)
+            {
+                return;
+            }
+
             if (accessingDatabase)
             {
                 System.Media.SystemSounds.Beep.Play();
@@ -748,6 +754,12 @@ namespace ZalleDor
             }
             sw.Stop();
 
+            TrialCheck();
+        }
+
+        //The 30-contact trial: before and after a contact, once the log is loaded at start, and on a TCP client once it has caught up
+        private void TrialCheck()
+        {
             if (Variables.userPasswordStatus != "11.3" && QSOList.QSOlist.Count > 30)
             {
                 fileTimer.Enabled = false;

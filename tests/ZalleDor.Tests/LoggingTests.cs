@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using Xunit;
 
@@ -117,19 +119,22 @@ namespace ZalleDor.Tests
             TestApp.Close(f);
         }
 
-        [Fact]
-        public void UnregisteredCopyAsksTheServerAfterThe31stContactAndEnds()
+        [Theory]
+        [InlineData(30, null)]
+        [InlineData(31, null)]
+        [InlineData(31, "<COUNT>31</COUNT><LAST>31</LAST>")]
+        [InlineData(31, "")]
+        public void UnregisteredCopyHoldingMoreThan30ContactsAsksTheServerAndEnds(int inFile, string check)
         {
             TestApp.NewSettingsFolder();
             Directory.CreateDirectory(MainWorker.userPathShared);
-            for (int i = 0; i < 30; i++)
+            for (int i = 0; i < inFile; i++)
             {
                 AddToFile("K" + i + "AA", "2026/01/01", "10:00");
             }
             int port = TestApp.FreePort();
             frmSplash.RegistrationServer = "localhost:" + port;
             TestApp.RunStandIn(StandIns.RegistrationServer.Run, port);
-            Form1 f = StartAs(ThisYear);
             string status = null;
             Timer answer = new Timer { Interval = 100 };
             answer.Tick += (s, e) =>
@@ -146,10 +151,34 @@ namespace ZalleDor.Tests
                 }
             };
             answer.Start();
-            Log(f, "W1AW", "Hiram", ThisYear, "CT");
+            //with a check: a TCP client, its server holding the file's contacts, caught up or not yet
+            NetworkLogging.TCPNetworkLogging = NetworkLogging.TCPNetworkClient = check != null;
+            NetworkBandAndChat.thisClientName = "station2";
+            TcpListener server = new TcpListener(IPAddress.Loopback, NetworkBandAndChat.Port = TestApp.FreePort());
+            server.Start();
+            Form1 f = StartAs(ThisYear);
+            TcpClient peer = check != null ? server.AcceptTcpClient() : null;
+            if (peer != null)
+            {
+                peer.ReceiveTimeout = 9000;
+                StreamWriter writer = new StreamWriter(peer.GetStream()) { AutoFlush = true };
+                AccessDatabaseManager.Query(MainWorker.userPathFile, "select * from tblContacts").ForEach(qso => writer.WriteLine(NetworkLogging.Message("ADD", NetworkLogging.CreateStringRecord(qso))));
+                writer.WriteLine(NetworkLogging.Message("CHECK", check));
+                TestApp.Pump(1000);
+            }
+            bool askedFirst = f.IsDisposed;  //at start or once caught up
+            if (!askedFirst)
+            {
+                Log(f, "W1AW", "Hiram", ThisYear, "CT");
+            }
+            server.Stop();
+            NetworkLogging.TCPNetworkLogging = NetworkLogging.TCPNetworkClient = false;
+            Assert.Equal(inFile > 30 && check != "", askedFirst);
             Assert.Contains("REFUSED K1ABC", status);
             Assert.NotEqual("11.3", Variables.userPasswordStatus);
             Assert.True(f.IsDisposed);
+            Assert.Equal(31, AccessDatabaseManager.Query(MainWorker.userPathFile, "select * from tblContacts").Count);
+            Assert.DoesNotContain("ADD", peer != null ? new StreamReader(peer.GetStream()).ReadToEnd() : "");
         }
     }
 }
