@@ -851,7 +851,14 @@ namespace ZalleDor
 
             if (dr == DialogResult.Yes)
             {
-                Process.Start("http://www.fenvidex.example/help");
+                try
+                {
+                    Process.Start("http://www.fenvidex.example/help");
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Unable to Retrieve Web Page", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                }
             }
         }
 

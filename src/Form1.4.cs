@@ -243,7 +243,14 @@ namespace ZalleDor
             var num = MessageBox.Show("In response to the often asked question, for which Jordan and I are extremely grateful...\r\n\r\n'I know your upgrades are free, but I also realize how much time and effort coding enhancements and new programs takes and that your pricing policy doesn't fully reflect that. Can I send you something to show my appreciation for your continued efforts?'\r\n\r\nYes, thanks so much, your continued support in any amount is very welcome and deeply appreciated!\r\n\r\nPlease click Yes to easily donate on line, or send cash, a check or money order, payable to Telvalin Inc. to:\r\n\r\nAlex Sample, FENVIDEX\r\n100 Example Rd\r\nSampletown, ST, 00000-0000\r\n\r\nThanks so much for your continued support!", "Thanks so much for your continued support!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (num != DialogResult.Yes)
                 return;
-            Process.Start("http://www.fenvidex.example/donations.html");
+            try
+            {
+                Process.Start("http://www.fenvidex.example/donations.html");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Unable to Retrieve Web Page", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
         }
 
         private void lvDXSpot_KeyPress(object sender, KeyPressEventArgs e)
@@ -297,7 +304,11 @@ namespace ZalleDor
         {
             frmSuperCPSettings superCPSettingsForm = new frmSuperCPSettings();
             superCPSettingsForm.ShowDialog();
+            ShowSCP();
+        }
 
+        private void ShowSCP()
+        {
             //New form checks/updates
             if (SuperCheckPartial.currentlyShowingForm == false && SuperCheckPartial.SCPEnabled == true && SuperCheckPartial.showResultsOnSeperateForm == true)
             {
@@ -305,6 +316,10 @@ namespace ZalleDor
                 SCPSeperateForm.Owner = this;
                 SCPSeperateForm.Show();
                 txtEntryCall.Focus();
+            }
+            else if (SuperCheckPartial.SCPEnabled)  //the main window lists the matches
+            {
+                SuperCheckPartial.ReadMasterFile();
             }
         }
 

@@ -40,6 +40,7 @@ namespace ZalleDor
         {
             tmrOnStartAfterLoad.Enabled = false;
             UpdateTitleBar();
+            ShowSCP();
             TrialCheck();
             txtEntryCall.Focus();
         }
@@ -92,6 +93,10 @@ namespace ZalleDor
             txtEntryContinent.Text = country[2];
             txtEntryCQZone.Text = country[3];
             txtEntryITUz.Text = country[4];
+            if (SuperCheckPartial.SCPEnabled && !SuperCheckPartial.showResultsOnSeperateForm)
+            {
+                lblPossibleDuplicates.Text = string.Join("  ", SuperCheckPartial.Matches(txtEntryCall.Text));
+            }
         }
 
         private void EscReset()

@@ -341,6 +341,7 @@ namespace ZalleDor
             NewItem("preContestChecklistToolStripMenuItem", "Pre-Contest Checklist", preContestChecklistToolStripMenuItem_Click, mnuHelp);
             NewItem("registerToolStripMenuItem", "Register", registerToolStripMenuItem_Click, mnuHelp);
             NewItem("donateToolStripMenuItem", "Donate", donateToolStripMenuItem_Click, mnuHelp);
+            NewItem("logoToolStripMenuItem", "Logo", (s, e) => DisplayLogo(), mnuHelp);
             NewItem("thirdPartyAcknowledgementsToolStripMenuItem", "Third Party Acknowledgements", thirdPartyAcknowledgementsToolStripMenuItem_Click, mnuHelp);
             menuStrip1.Items.AddRange(new ToolStripItem[] { mnuFile, mnuSettings, mnuBand, mnuMode, mnuView, mnuHelp });
             Controls.Add(menuStrip1);

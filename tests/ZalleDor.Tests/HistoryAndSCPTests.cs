@@ -47,12 +47,15 @@ namespace ZalleDor.Tests
         public void SCPWindowListsCallsHoldingTwoOrMoreTypedCharactersAndAClickFillsTheCall()
         {
             TestApp.NewSettingsFolder();
+            SuperCheckPartial.SCPEnabled = true;
             Form1 f = TestApp.Start();
-            SuperCheckPartial.SCPEnabled = SuperCheckPartial.showResultsOnSeperateForm = true;
+            TextBox call = TestApp.Get<TextBox>(f, "txtEntryCall");
+            call.Text = "1aw";
+            Assert.Equal("W1AW  WA1AW", TestApp.Get<Label>(f, "lblPossibleDuplicates").Text);  //no separate window: on the main one
+            SuperCheckPartial.showResultsOnSeperateForm = true;
             TestApp.AnswerDialogs(DialogResult.OK);
             TestApp.MenuItem(f, "superCheckPartialToolStripMenuItem").PerformClick();
             frmSCP scp = Application.OpenForms.OfType<frmSCP>().Single();
-            TextBox call = TestApp.Get<TextBox>(f, "txtEntryCall");
             ListBox list = TestApp.Get<ListBox>(scp, "lstCalls");
             call.Text = "W";
             Assert.Empty(list.Items);
@@ -64,6 +67,9 @@ namespace ZalleDor.Tests
             Assert.True(SuperCheckPartial.currentlyShowingForm);
             scp.Close();
             Assert.False(SuperCheckPartial.currentlyShowingForm);
+            TestApp.Close(f);
+            f = TestApp.Start();  //both saved on: the window comes back
+            Assert.True(SuperCheckPartial.currentlyShowingForm);
             TestApp.Close(f);
             SuperCheckPartial.SCPEnabled = SuperCheckPartial.showResultsOnSeperateForm = false;
         }
