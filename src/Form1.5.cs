@@ -40,6 +40,8 @@ namespace ZalleDor
         {
             tmrOnStartAfterLoad.Enabled = false;
             UpdateTitleBar();
+            ShowSCP();
+            TrialCheck();
             txtEntryCall.Focus();
         }
 
@@ -91,6 +93,10 @@ namespace ZalleDor
             txtEntryContinent.Text = country[2];
             txtEntryCQZone.Text = country[3];
             txtEntryITUz.Text = country[4];
+            if (SuperCheckPartial.SCPEnabled && !SuperCheckPartial.showResultsOnSeperateForm)
+            {
+                lblPossibleDuplicates.Text = string.Join("  ", SuperCheckPartial.Matches(txtEntryCall.Text));
+            }
         }
 
         private void EscReset()
@@ -255,6 +261,10 @@ namespace ZalleDor
                         {
                             NBaC.SendFromClientToServer(NetworkLogging.Message("SEND", ""));
                             MainWorker.NeedToList = true;
+                        }
+                        else if (NetworkLogging.TCPNetworkClient && fileTimer.Enabled)  //caught up, and no trial window open
+                        {
+                            TrialCheck();
                         }
                     }));
                     return message;
