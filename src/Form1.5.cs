@@ -42,6 +42,7 @@ namespace ZalleDor
             UpdateTitleBar();
             ShowSCP();
             TrialCheck();
+            tmrTCPCheckRequest_Tick(null, null);
             txtEntryCall.Focus();
         }
 
