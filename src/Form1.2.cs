@@ -22,7 +22,7 @@ namespace ZalleDor
             if (txtEntryCall.TextLength > 0)
             {
                 PreviousContactInfo(txtEntryCall.Text);
-                if (Variables.ListPreviousMatchesOnCallTab && chkAnyPortionOfCall.Checked)
+                if (chkAnyPortionOfCall.Checked)
                 {
                     DupeCheck.ListPrevousContactsIncludingPartials(txtEntryCall.Text, listView1);
                 }
