@@ -41,7 +41,7 @@ namespace ZalleDor
                 Show();
                 return;
             }
-            if (NetworkLogging.Field(message, "TRANSACTION") == "HELLO" && from != NetworkBandAndChat.thisClientName)
+            if (!lvStations.Items.ContainsKey(from) && from != NetworkBandAndChat.thisClientName)
             {
                 Show();
             }
