@@ -90,7 +90,7 @@ namespace ZalleDor
             catch (Exception) when (client == c)  //not closed by CloseTelnet: the cluster is gone, drop it
             {
                 c.Close();
-                ResizeDXSpotting.f.BeginInvoke(new Action(() => FormFunctions.AddToDialogue((Label)ResizeDXSpotting.f.Controls["lblDialogue"], "Disconnected from the DX cluster at " + Host + ":" + Port + ".")));
+                ResizeDXSpotting.f.BeginInvoke(new Action(() => FormFunctions.AddToDialogue((Label)ResizeDXSpotting.f.Controls["lblDialogue"], "No connection to the DX cluster at " + Host + ":" + Port + ".")));
             }
             catch (Exception)
             { }

@@ -85,10 +85,10 @@ namespace ZalleDor.Tests
             TcpClient cluster = gone.AcceptTcpClient();
             new StreamReader(cluster.GetStream()).ReadLine();
             cluster.Close();
-            Wait(() => Text(f, "lblDialogue").Contains("Disconnected"));
+            Wait(() => Text(f, "lblDialogue").Contains("No connection"));
             string said = Text(f, "lblDialogue");
             MainWorker.PostEnterProcessing(f, null, null);
-            Assert.EndsWith("Disconnected from the DX cluster at localhost:" + TelnetWorker.Port + ". Not connected to the DX cluster.", said + " " + Text(f, "lblDialogue"));
+            Assert.EndsWith("No connection to the DX cluster at localhost:" + TelnetWorker.Port + ". Not connected to the DX cluster.", said + " " + Text(f, "lblDialogue"));
             TestApp.Close(f);
         }
 
