@@ -30,7 +30,7 @@ namespace ZalleDor
         {
             try
             {
-                SerialPort serial = new SerialPort(PortName, PortSpeed) { ReadTimeout = 1000 };  //a radio that is off ends the polling
+                SerialPort serial = new SerialPort(PortName, PortSpeed);
                 try
                 {
                     serial.Open();
