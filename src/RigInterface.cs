@@ -91,18 +91,16 @@ namespace ZalleDor
         {
             writer.Write(Encoding.ASCII.GetBytes(commands), 0, commands.Length);
             writer.Flush();
-            string answer = "";
-            for (int c = ReadByte(); c != ';'; c = ReadByte())
+            Task<string> read = Task.Run(() =>
             {
-                answer += c < 0 ? throw new EndOfStreamException() : (char)c;
-            }
-            return answer;
-        }
-
-        //A byte of the answer, or a TimeoutException after a second as the serial port's ReadTimeout (a pseudo-terminal has none)
-        private static int ReadByte()
-        {
-            Task<int> read = Task.Run(() => reader.ReadByte());
+                string answer = "";
+                for (int c = reader.ReadByte(); c != ';'; c = reader.ReadByte())
+                {
+                    answer += c < 0 ? throw new EndOfStreamException() : (char)c;
+                }
+                return answer;
+            });
+            //a TimeoutException after a second, on a serial port or a pseudo-terminal (which has no ReadTimeout)
             return read.Wait(1000) ? read.Result : throw new TimeoutException();
         }
 
