@@ -59,7 +59,9 @@ namespace ZalleDor.Tests
                 Task<string> line = reader.ReadLineAsync();
                 for (int i = 0; i < 300 && !line.IsCompleted; i++) TestApp.Pump(20);
                 Assert.True(line.IsCompleted, text);
-                if (line.Result.Contains(text)) return line.Result;
+                if (!line.Result.Contains(text)) continue;
+                TestApp.Pump(100);  //what the window was handed before the line went out
+                return line.Result;
             }
         }
 

@@ -50,14 +50,15 @@ namespace ZalleDor.Tests
             Juliet.Address = "http://localhost:" + port + "/";
             Form1 f = TestApp.Start();
             Juliet j = Open<Juliet>(f, "askJulietChatbotToolStripMenuItem");
+            TextBox txtAnswers = TestApp.Get<TextBox>(j, "txtAnswers");
             foreach (string question in new[] { "What band?", "Down?" })
             {
                 TestApp.Get<TextBox>(j, "txtQuestion").Text = question;
                 j.AcceptButton.PerformClick();
-                TestApp.Pump(1000);
+                for (int i = 0; i < 100 && !txtAnswers.Text.EndsWith("\r\n\r\n"); i++) TestApp.Pump(100);  //the answer, or the error
                 Juliet.Address = "http://localhost:" + TestApp.FreePort() + "/";
             }
-            string answers = TestApp.Get<TextBox>(j, "txtAnswers").Text;
+            string answers = txtAnswers.Text;
             Assert.Contains("Juliet: You asked me: \"What band?\"", answers);
             Assert.Matches("You: Down\\?\r\nJuliet: \\(.+\\)", answers);
             TestApp.Close(f);
