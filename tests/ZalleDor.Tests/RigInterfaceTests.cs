@@ -15,6 +15,7 @@ namespace ZalleDor.Tests
             string folder = TestApp.NewSettingsFolder(), a = Path.GetTempFileName(), b = a + "b";
             Process socat = Process.Start("socat", "pty,raw,echo=0,link=" + a + " pty,raw,echo=0,link=" + b);
             SpinWait.SpinUntil(() => File.Exists(b), 5000);
+            Console.SetIn(TextReader.Null);  //the stand-in's dial takes no typed lines from the test run's own input
             new Thread(() => { try { StandIns.Rig.Run(new[] { b, "14.2" }); } catch { } }) { IsBackground = true }.Start();
             RigInterface.RigName = "Kenwood";
             RigInterface.PortName = a;
