@@ -79,7 +79,7 @@ namespace ZalleDor.Tests
             {
                 try
                 {
-                    new System.Net.Sockets.TcpClient("127.0.0.1", port).Close();
+                    new System.Net.Sockets.TcpClient("localhost", port).Close();  //as the program reaches it, whichever address "localhost" gives first
                     return;
                 }
                 catch (System.Net.Sockets.SocketException)
