@@ -317,7 +317,7 @@ namespace ZalleDor
                 SCPSeperateForm.Show();
                 txtEntryCall.Focus();
             }
-            else if (SuperCheckPartial.SCPEnabled)  //the main window lists the matches
+            else if (SuperCheckPartial.SCPEnabled && !SuperCheckPartial.showResultsOnSeperateForm)  //the main window lists the matches
             {
                 SuperCheckPartial.ReadMasterFile();
             }
