@@ -28,18 +28,10 @@ namespace ZalleDor.Tests
             Variables.userState = "IL";
             Form1 f = TestApp.Start();
             HistoryFile.History["K1ABC"] = "K1ABC,,,,,,,,,MA".Split(',');
-            Wait(() => TestApp.Get<TextBox>(TestApp.Get<Form>(MainWorker.telnetWorker, "form"), "txtRaw").Text.Contains("Hello"));
+            TestApp.PumpUntil(() => TestApp.Get<TextBox>(TestApp.Get<Form>(MainWorker.telnetWorker, "form"), "txtRaw").Text.Contains("Hello"), 3000);
             Array.ForEach(spots, s => other.WriteLine("DX " + s));
-            Wait(() => TelnetWorker.Spots.Count == spots.Length);
+            TestApp.PumpUntil(() => TelnetWorker.Spots.Count == spots.Length, 3000);
             return f;
-        }
-
-        static void Wait(Func<bool> done)
-        {
-            for (int i = 0; i < 300 && !done(); i++)
-            {
-                TestApp.Pump(10);
-            }
         }
 
         static string Text(Form f, params string[] names) => string.Join(" ", names.Select(n => f.Controls[n].Text));
@@ -73,7 +65,7 @@ namespace ZalleDor.Tests
             }
             QSOList.QSOlist.Add(new VariablesQSORecord { fldCall = "W1AW", fldBand = "20", fldFrequency = "14.2" });
             MainWorker.PostEnterProcessing(f, null, null);
-            Wait(() => TelnetWorker.Spots.Count == 4);
+            TestApp.PumpUntil(() => TelnetWorker.Spots.Count == 4, 3000);
             Assert.Equal("JA1ABC 21.02500", Text(f, "txtEntryCall", "txtEntryFrequency"));
             Assert.Equal("Spotted W1AW on 14.2. W1AW 14.20000 USA Dupe,Worked,New country,New section", Text(f, "lblDialogue") + string.Join(" ", TelnetWorker.Spots[0].Take(4)) + " " + string.Join(",", TelnetWorker.Spots.Select(s => s[4])));
 
@@ -85,7 +77,7 @@ namespace ZalleDor.Tests
             TcpClient cluster = gone.AcceptTcpClient();
             new StreamReader(cluster.GetStream()).ReadLine();
             cluster.Close();
-            Wait(() => Text(f, "lblDialogue").Contains("No connection"));
+            TestApp.PumpUntil(() => Text(f, "lblDialogue").Contains("No connection"), 3000);
             string said = Text(f, "lblDialogue");
             MainWorker.PostEnterProcessing(f, null, null);
             Assert.EndsWith("No connection to the DX cluster at localhost:" + TelnetWorker.Port + ". Not connected to the DX cluster.", said + " " + Text(f, "lblDialogue"));
@@ -108,7 +100,7 @@ namespace ZalleDor.Tests
             TextBox command = TestApp.Get<TextBox>(windows.OfType<frmDXSpotting>().Single(), "txtCommand");
             command.Text = "DX 14030 K2ABC";
             TestApp.Call(command, "OnKeyPress", new KeyPressEventArgs('\r'));
-            Wait(() => map.Items.Count == 3);
+            TestApp.PumpUntil(() => map.Items.Count == 3, 3000);
             Assert.Equal("G3ABC K2ABC VE3ABC", string.Join(" ", map.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text)));
             Assert.Equal(4, ((ListView)windows.Single(w => w.Text == "DX Spots").Controls[0]).Items.Count);
             Assert.Equal(" 40 m # 1\r\n 20 m ### 3", TestApp.Get<Label>(windows.OfType<frmDXSpottingGraph2>().Single(), "bars").Text);

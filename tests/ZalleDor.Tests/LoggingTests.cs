@@ -164,7 +164,7 @@ namespace ZalleDor.Tests
                 StreamWriter writer = new StreamWriter(peer.GetStream()) { AutoFlush = true };
                 AccessDatabaseManager.Query(MainWorker.userPathFile, "select * from tblContacts").ForEach(qso => writer.WriteLine(NetworkLogging.Message("ADD", NetworkLogging.CreateStringRecord(qso))));
                 writer.WriteLine(NetworkLogging.Message("CHECK", check));
-                for (int i = 0; i < 30 && !f.IsDisposed; i++) TestApp.Pump(100);
+                TestApp.PumpUntil(() => f.IsDisposed, 3000);
             }
             bool askedFirst = f.IsDisposed;  //at start or once caught up
             if (!askedFirst)

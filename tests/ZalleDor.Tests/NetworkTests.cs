@@ -57,7 +57,7 @@ namespace ZalleDor.Tests
             while (true)
             {
                 Task<string> line = reader.ReadLineAsync();
-                for (int i = 0; i < 300 && !line.IsCompleted; i++) TestApp.Pump(20);
+                TestApp.PumpUntil(() => line.IsCompleted, 6000);
                 Assert.True(line.IsCompleted, text);
                 if (!line.Result.Contains(text)) continue;
                 TestApp.Pump(100);  //what the window was handed before the line went out
@@ -90,7 +90,6 @@ namespace ZalleDor.Tests
             display.Hide();
             Send("HELLO", "40\tCW");
             Next("localhost</FROM><TRANSACTION>STATUS</TRANSACTION><XMLDATA>20\tSSB");
-            TestApp.Pump(100);
             Assert.True(display.Visible);
             Send("CHAT", "hi &amp; 73");
             Next("hi &amp; 73");

@@ -105,6 +105,18 @@ namespace ZalleDor.Tests
             } while (DateTime.Now < end);
         }
 
+        /// <summary>
+        /// Pumps until done, or for at most the given time.
+        /// </summary>
+        public static void PumpUntil(Func<bool> done, int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!done() && DateTime.Now < end)
+            {
+                Pump(10);
+            }
+        }
+
         public static T Get<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);

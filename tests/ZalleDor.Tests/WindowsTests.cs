@@ -55,7 +55,7 @@ namespace ZalleDor.Tests
             {
                 TestApp.Get<TextBox>(j, "txtQuestion").Text = question;
                 j.AcceptButton.PerformClick();
-                for (int i = 0; i < 100 && !txtAnswers.Text.EndsWith("\r\n\r\n"); i++) TestApp.Pump(100);  //the answer, or the error
+                TestApp.PumpUntil(() => txtAnswers.Text.EndsWith("\r\n\r\n"), 10000);  //the answer, or the error
                 Juliet.Address = "http://localhost:" + TestApp.FreePort() + "/";
             }
             string answers = txtAnswers.Text;
