@@ -27,8 +27,9 @@ namespace ZalleDor
             if (connection == null || connectionPath != path)
             {
                 CloseMDBConnection();
-                connection = new SqliteConnection("Data Source=" + path);
-                connection.Open();
+                SqliteConnection opened = new SqliteConnection("Data Source=" + path);
+                opened.Open();  //a file that can't be opened leaves no connection, so the next command tries again
+                connection = opened;
                 connectionPath = path;
                 string columns = string.Join(", ", Fields.Select(f => f.Name + (f.Name == "fldPrimaryKey" ? " INTEGER PRIMARY KEY" : f.FieldType == typeof(double) ? " REAL" : " TEXT")));
                 new SqliteCommand("create table if not exists tblContacts (" + columns + ")", connection).ExecuteNonQuery();

@@ -132,8 +132,9 @@ namespace ZalleDor
 
                 MainWorker.PostEnterProcessing(this, txtEntryCall, txtEntryFrequency);
             }
-            catch
+            catch (Exception ex)
             {
+                e.Result = ex;  //reported on the window's thread
             }            
         }
 
@@ -142,6 +143,11 @@ namespace ZalleDor
             try
             {
                 string result = e.Result as string;
+
+                if (e.Result is Exception)
+                {
+                    throw (Exception)e.Result;
+                }
 
                 if (result == "None")
                 {
@@ -169,8 +175,11 @@ namespace ZalleDor
                 fileTimer.Enabled = true;
                 accessingDatabase = false;
             }
-            catch
+            catch (Exception ex)
             {
+                fileTimer.Enabled = true;
+                accessingDatabase = false;
+                lblDialogue.Text = "The log file gave an error, so the last contact may not be saved in it: " + ex.Message;
             }
         }
         #endregion

@@ -84,6 +84,20 @@ namespace ZalleDor.Tests
             TestApp.Close(f);
         }
 
+        [Fact]
+        public void ContactTheLogFileRefusesIsReportedAndTheNextIsSaved()
+        {
+            TestApp.NewSettingsFolder();
+            Form1 f = StartAs(ThisYear);
+            Directory.Move(MainWorker.userPathShared, MainWorker.userPathShared + "-away");  //the shared log's folder is away, then back
+            Log(f, "K1ABC", "Ann", ThisYear, "CT");
+            Assert.Contains("may not be saved", Text(f, "lblDialogue"));
+            Directory.Move(MainWorker.userPathShared + "-away", MainWorker.userPathShared);
+            Log(f, "W2XYZ", "Bob", "75", "NY");
+            Assert.Equal("W2XYZ", AccessDatabaseManager.Query(MainWorker.userPathFile, "select * from tblContacts").Single().fldCall);
+            TestApp.Close(f);
+        }
+
         [Theory]
         [InlineData("12345", "Ann", "YY", "CT", "", "YY", "not a call sign")]
         [InlineData("K1ABC", "", "YY", "CT", "", "YY", "type a name")]
