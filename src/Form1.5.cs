@@ -161,7 +161,10 @@ namespace ZalleDor
         private void DisplaySpotOnMouseHover(string section)
         {
             string[] spot = TelnetWorker.NeededSpot(section);
-            lblPossibleDuplicates.Text += "   Spot: " + spot[1] + " on " + spot[2];
+            if (spot != null)
+            {
+                lblPossibleDuplicates.Text += "   Spot: " + spot[1] + " on " + spot[2];
+            }
         }
 
         private void TuneToLastSpotAfterLblSectionClick(string section)

@@ -50,6 +50,8 @@ namespace ZalleDor.Tests
             lv.Items[0].Selected = true;
             TestApp.Call(f, "lvDXSpot_Click", lv, EventArgs.Empty);
             Assert.Equal("G3ABC 14.02500 20 CW", Text(f, "txtEntryCall", "txtEntryFrequency", "lblBand", "lblMode"));
+            Variables.MultiplierColorNeededSpot = f.Controls["lblSecCT"].ForeColor;  //the user's colour for unworked sections too
+            TestApp.Call(f, "SectionMouseHover", f.Controls["lblSecCT"], EventArgs.Empty);
             TestApp.Close(f);
         }
 
