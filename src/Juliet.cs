@@ -27,8 +27,11 @@ namespace ZalleDor
                 txtAnswers.AppendText("You: " + question + "\r\n");
                 try
                 {
-                    HttpResponseMessage response = await new HttpClient().PostAsync(Address, new StringContent(question));
-                    answer = await response.EnsureSuccessStatusCode().Content.ReadAsStringAsync();
+                    using (HttpClient client = new HttpClient())
+                    using (HttpResponseMessage response = await client.PostAsync(Address, new StringContent(question)))
+                    {
+                        answer = await response.EnsureSuccessStatusCode().Content.ReadAsStringAsync();
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -18,7 +18,8 @@ namespace ZalleDor
                     map.SetPixel(x, y, IsDay(utc, 89.5 - y, x - 179.5) ? Color.LightSkyBlue : Color.MidnightBlue);
             double lat, lon;
             if (MiscellaneousFunctions.LatLong(Variables.userState, out lat, out lon))
-                Graphics.FromImage(map).FillEllipse(Brushes.Red, (float)lon + 177, 87 - (float)lat, 5, 5);
+                using (Graphics g = Graphics.FromImage(map))
+                    g.FillEllipse(Brushes.Red, (float)lon + 177, 87 - (float)lat, 5, 5);
             BackgroundImage = map;
             BackgroundImageLayout = ImageLayout.Stretch;
             Show(owner);

@@ -20,7 +20,8 @@ namespace ZalleDor
             string path = ApplicationPath.ToLocalPath(MainWorker.userPathShared + "\\MASTER.SCP");
             if (!File.Exists(path))
             {
-                using (FileStream file = File.Create(path)) Assembly.GetExecutingAssembly().GetManifestResourceStream("MASTER.SCP").CopyTo(file);
+                using (Stream resource = Assembly.GetExecutingAssembly().GetManifestResourceStream("MASTER.SCP"))
+                using (FileStream file = File.Create(path)) resource.CopyTo(file);
             }
             Calls = File.ReadAllLines(path).Select(s => s.Trim().ToUpper()).Where(s => s.Length > 0 && !s.StartsWith("#")).ToList();
         }

@@ -16,9 +16,9 @@ namespace ZalleDor
             Width = 900;
             Controls.AddRange(new Control[] { txtRaw, txtCommand, panel });
             Add("Host", TelnetWorker.Host, s => TelnetWorker.Host = s);
-            Add("Port", TelnetWorker.Port, s => int.TryParse(s, out TelnetWorker.Port));
+            Add("Port", TelnetWorker.Port, s => TelnetWorker.Port = int.TryParse(s, out int port) ? port : TelnetWorker.Port);
             Add("Login call", TelnetWorker.LoginCall, s => TelnetWorker.LoginCall = s);
-            Add("Keep-alive minutes", TelnetWorker.KeepAliveMinutes, s => int.TryParse(s, out TelnetWorker.KeepAliveMinutes));
+            Add("Keep-alive minutes", TelnetWorker.KeepAliveMinutes, s => TelnetWorker.KeepAliveMinutes = int.TryParse(s, out int minutes) ? minutes : TelnetWorker.KeepAliveMinutes);
             CheckBox enabled = new CheckBox { Text = "Enabled", Checked = TelnetWorker.Enabled };
             enabled.CheckedChanged += (s, e) => TelnetWorker.Enabled = enabled.Checked;
             Button connect = new Button { Text = "Connect" }, disconnect = new Button { Text = "Disconnect" };
