@@ -179,7 +179,7 @@ namespace ZalleDor
             {
                 fileTimer.Enabled = true;
                 accessingDatabase = false;
-                lblDialogue.Text = "The log file gave an error, so the last contact may not be saved in it: " + ex.Message;
+                lblDialogue.Text = (e.Result is Exception ? "The last contact may not be saved in the log file: " : "The log file can't be read: ") + ex.Message;
             }
         }
         #endregion

@@ -311,10 +311,17 @@ namespace ZalleDor
             }
             if (NetworkLogging.TCPNetworkLogging || backgroundWorker1.IsBusy || accessingDatabase) return;
             DateTime marker = File.GetLastWriteTimeUtc(ApplicationPath.ToLocalPath(MainWorker.userPathFile) + ".edit");
-            if (marker != editMarkerSeen || (string)AccessDatabaseManager.Execute(MainWorker.userPathFile, "select count(*) || ' ' || ifnull(max(fldPrimaryKey), 0) from tblContacts", new VariablesQSORecord()) != MainWorker.CCounter + " " + MainWorker.LastLoadedPrimaryKeyNumberIncrement)
+            try
             {
-                editMarkerSeen = marker;
-                backgroundWorker1_RunWorkerCompleted(this, new RunWorkerCompletedEventArgs("Open", null, false));
+                if (marker != editMarkerSeen || (string)AccessDatabaseManager.Execute(MainWorker.userPathFile, "select count(*) || ' ' || ifnull(max(fldPrimaryKey), 0) from tblContacts", new VariablesQSORecord()) != MainWorker.CCounter + " " + MainWorker.LastLoadedPrimaryKeyNumberIncrement)
+                {
+                    editMarkerSeen = marker;
+                    backgroundWorker1_RunWorkerCompleted(this, new RunWorkerCompletedEventArgs("Open", null, false));
+                }
+            }
+            catch (Exception ex)  //a shared log file out of reach: looked at again on the next tick
+            {
+                lblDialogue.Text = "The log file can't be read: " + ex.Message;
             }
         }
     }

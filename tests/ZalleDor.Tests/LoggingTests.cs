@@ -92,6 +92,11 @@ namespace ZalleDor.Tests
             Directory.Move(MainWorker.userPathShared, MainWorker.userPathShared + "-away");  //the shared log's folder is away, then back
             Log(f, "K1ABC", "Ann", ThisYear, "CT");
             Assert.Contains("may not be saved", Text(f, "lblDialogue"));
+            for (int look = 0; look < 2; look++)  //the shared file's edit marker, then its count
+            {
+                TestApp.Call(f, "fileTimer_Tick", null, EventArgs.Empty);
+                Assert.StartsWith("The log file can't be read", Text(f, "lblDialogue"));
+            }
             Directory.Move(MainWorker.userPathShared + "-away", MainWorker.userPathShared);
             Log(f, "W2XYZ", "Bob", "75", "NY");
             Assert.Equal("W2XYZ", AccessDatabaseManager.Query(MainWorker.userPathFile, "select * from tblContacts").Single().fldCall);
