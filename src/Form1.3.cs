@@ -179,6 +179,7 @@ namespace ZalleDor
             {
                 fileTimer.Enabled = true;
                 accessingDatabase = false;
+                editMarkerSeen = default(DateTime);  //the next file look lists the log as the file holds it
                 lblDialogue.Text = (e.Result is Exception ? "The last contact may not be saved in the log file: " : "The log file can't be read: ") + ex.Message;
             }
         }

@@ -98,6 +98,8 @@ namespace ZalleDor.Tests
                 Assert.StartsWith("The log file can't be read", Text(f, "lblDialogue"));
             }
             Directory.Move(MainWorker.userPathShared + "-away", MainWorker.userPathShared);
+            TestApp.Call(f, "fileTimer_Tick", null, EventArgs.Empty);
+            Assert.Empty(QSOList.QSOlist);
             Log(f, "W2XYZ", "Bob", "75", "NY");
             Assert.Equal("W2XYZ", AccessDatabaseManager.Query(MainWorker.userPathFile, "select * from tblContacts").Single().fldCall);
             TestApp.Close(f);
