@@ -89,14 +89,15 @@ namespace ZalleDor.Tests
         {
             TestApp.NewSettingsFolder();
             Form1 f = StartAs(ThisYear);
+            TestApp.Call(f, "fileTimer_Tick", null, EventArgs.Empty);  //the file's edit marker seen
             Directory.Move(MainWorker.userPathShared, MainWorker.userPathShared + "-away");  //the shared log's folder is away, then back
+            AccessDatabaseManager.CloseMDBConnection();  //and the file open in it
+            TestApp.Call(f, "fileTimer_Tick", null, EventArgs.Empty);  //its count
+            Assert.StartsWith("The log file can't be read", Text(f, "lblDialogue"));
             Log(f, "K1ABC", "Ann", ThisYear, "CT");
             Assert.Contains("may not be saved", Text(f, "lblDialogue"));
-            for (int look = 0; look < 2; look++)  //the shared file's edit marker, then its count
-            {
-                TestApp.Call(f, "fileTimer_Tick", null, EventArgs.Empty);
-                Assert.StartsWith("The log file can't be read", Text(f, "lblDialogue"));
-            }
+            TestApp.Call(f, "fileTimer_Tick", null, EventArgs.Empty);  //the reload after it
+            Assert.StartsWith("The log file can't be read", Text(f, "lblDialogue"));
             Directory.Move(MainWorker.userPathShared + "-away", MainWorker.userPathShared);
             TestApp.Call(f, "fileTimer_Tick", null, EventArgs.Empty);
             Assert.Empty(QSOList.QSOlist);
