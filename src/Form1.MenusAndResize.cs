@@ -240,8 +240,8 @@ namespace ZalleDor
         private void donateToolStripMenuItem_Click(object sender, EventArgs e)
         {
             SystemSounds.Beep.Play();
-            var num = MessageBox.Show("In response to the often asked question, for which Jordan and I are extremely grateful...\r\n\r\n'I know your upgrades are free, but I also realize how much time and effort coding enhancements and new programs takes and that your pricing policy doesn't fully reflect that. Can I send you something to show my appreciation for your continued efforts?'\r\n\r\nYes, thanks so much, your continued support in any amount is very welcome and deeply appreciated!\r\n\r\nPlease click Yes to easily donate on line, or send cash, a check or money order, payable to Telvalin Inc. to:\r\n\r\nAlex Sample, FENVIDEX\r\n100 Example Rd\r\nSampletown, ST, 00000-0000\r\n\r\nThanks so much for your continued support!", "Thanks so much for your continued support!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-            if (num != DialogResult.Yes)
+            var dr = MessageBox.Show("In response to the often asked question, for which Jordan and I are extremely grateful...\r\n\r\n'I know your upgrades are free, but I also realize how much time and effort coding enhancements and new programs takes and that your pricing policy doesn't fully reflect that. Can I send you something to show my appreciation for your continued efforts?'\r\n\r\nYes, thanks so much, your continued support in any amount is very welcome and deeply appreciated!\r\n\r\nPlease click Yes to easily donate on line, or send cash, a check or money order, payable to Telvalin Inc. to:\r\n\r\nAlex Sample, FENVIDEX\r\n100 Example Rd\r\nSampletown, ST, 00000-0000\r\n\r\nThanks so much for your continued support!", "Thanks so much for your continued support!", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            if (dr != DialogResult.Yes)
                 return;
             try
             {
@@ -255,7 +255,7 @@ namespace ZalleDor
 
         private void lvDXSpot_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar != 13)
+            if (e.KeyChar != '\r')
                 return;
             e.Handled = true;
             lvDXSpot_Click(sender, e);

@@ -753,12 +753,12 @@ namespace ZalleDor
             lblDialogue.BackColor = Color.FromArgb(0, 192, 192);
             if (lvDXSpot.SelectedItems.Count > 0)
             {
-                txtEntryCall.Text = (string)lvDXSpot.SelectedItems[0].SubItems[1].Text;
+                txtEntryCall.Text = lvDXSpot.SelectedItems[0].SubItems[1].Text;
                 txtEntryCall.SelectionLength = 0;
                 txtEntryCall.SelectionStart = txtEntryCall.TextLength;
-                lblDialogue.Text = (string)lvDXSpot.SelectedItems[0].SubItems[1].Text + ": " + (string)lvDXSpot.SelectedItems[0].SubItems[3].Text + " on " + (string)lvDXSpot.SelectedItems[0].SubItems[2].Text + "!";
+                lblDialogue.Text = lvDXSpot.SelectedItems[0].SubItems[1].Text + ": " + lvDXSpot.SelectedItems[0].SubItems[3].Text + " on " + lvDXSpot.SelectedItems[0].SubItems[2].Text + "!";
                 double Hz = 0;
-                double.TryParse((string)lvDXSpot.SelectedItems[0].SubItems[2].Text, out Hz);
+                double.TryParse(lvDXSpot.SelectedItems[0].SubItems[2].Text, out Hz);
                 //Frequency needs to be in Hz
                 if (RigInterface.PollingRig == true && Hz > 0)
                 {

@@ -496,8 +496,7 @@ namespace ZalleDor
                 {
                     if (ctrl.Name.Substring(0, 8) == "txtEntry" || ctrl.Name == "lblDialogue" || ctrl.Name == "lblSerialNext")
                     {
-                        Control c = ctrl;
-                        ControlsToControl.Add(c);
+                        ControlsToControl.Add(ctrl);
                         ctrl.TextChanged += new EventHandler(N3FJPTCPControlChange);
                     }
                 }
@@ -535,8 +534,8 @@ namespace ZalleDor
         {
             try
             {
-                frmFENVIDEXLogo dat = new frmFENVIDEXLogo();
-                dat.ShowDialog();
+                frmFENVIDEXLogo logoForm = new frmFENVIDEXLogo();
+                logoForm.ShowDialog();
             }
             catch (Exception ex)
             {

@@ -27,7 +27,7 @@ namespace ZalleDor
             panel.Controls.AddRange(new Control[] { enabled, connect, disconnect });
             txtCommand.KeyPress += (s, e) =>
             {
-                if (e.KeyChar == 13 && MainWorker.telnetWorker.Send(txtCommand.Text))
+                if (e.KeyChar == '\r' && MainWorker.telnetWorker.Send(txtCommand.Text))
                 {
                     txtCommand.Text = "";
                 }
